@@ -1,0 +1,29 @@
+using UnityEngine;
+
+
+/// <summary>
+/// timeToShowNative becomes true 60 s after Awake or the last ResetTimer.
+/// </summary>
+public class NativeAdTimerManager : MonoSingleton<NativeAdTimerManager>
+{
+    public bool timeToShowNative { get; private set; }
+    private float adtime;
+
+    void Awake()
+    {
+        timeToShowNative = false;
+        adtime = 60;
+        ResetTimer();
+    }
+
+    public void ResetTimer()
+    {
+        timeToShowNative = false;
+        Invoke("StartTimer", adtime);
+    }
+
+    public void StartTimer()
+    {
+        timeToShowNative = true;
+    }
+}
