@@ -1,0 +1,6 @@
+/// <summary>
+/// The speed-up trail, following its fighter like any other effect.
+/// </summary>
+public class RunEffectCtrl : EffectMoveCtrl
+{
+}

@@ -1,0 +1,96 @@
+// Stand-in for the UnityEngine asset types TextAsset, Sprite, AudioClip and Material, part of the
+// headless engine stand-in. They hold values; nothing is drawn or played.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        private readonly string content;
+
+        public TextAsset() : this("")
+        {
+        }
+
+        public TextAsset(string text)
+        {
+            content = text ?? "";
+        }
+
+        public string text { get { return content; } }
+
+        public override string ToString()
+        {
+            return content;
+        }
+    }
+
+    public sealed class Sprite : Object
+    {
+        internal Sprite(string name)
+        {
+            this.name = name;
+        }
+    }
+
+    public sealed class AudioClip : Object
+    {
+        internal AudioClip(string name)
+        {
+            this.name = name;
+        }
+
+        // Placeholders carry no samples.
+        public float length { get { return 0f; } }
+    }
+
+    public class Material : Object
+    {
+        private Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        private HashSet<string> keywords = new HashSet<string>();
+
+        internal Material(string name)
+        {
+            this.name = name;
+        }
+
+        public Material(Material source)
+        {
+            name = source.name;
+            colors = new Dictionary<string, Color>(source.colors);
+            keywords = new HashSet<string>(source.keywords);
+        }
+
+        public Color color
+        {
+            get { return GetColor("_Color"); }
+            set { SetColor("_Color", value); }
+        }
+
+        public void SetColor(string name, Color value)
+        {
+            colors[name] = value;
+        }
+
+        public Color GetColor(string name)
+        {
+            return colors.TryGetValue(name, out Color c) ? c : (name == "_Color" ? Color.white : Color.clear);
+        }
+
+        public void EnableKeyword(string keyword)
+        {
+            keywords.Add(keyword);
+        }
+
+        public bool IsKeywordEnabled(string keyword)
+        {
+            return keywords.Contains(keyword);
+        }
+
+        internal override Object CloneAsset()
+        {
+            Material copy = new Material(this);
+            return copy;
+        }
+    }
+}

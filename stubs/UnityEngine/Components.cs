@@ -1,0 +1,253 @@
+// Stand-in for the UnityEngine components Camera, Animator, AudioSource, Renderer,
+// SkinnedMeshRenderer, MeshRenderer, LineRenderer and CanvasGroup, part of the headless engine
+// stand-in. They hold what is set on them; nothing is drawn, animated or played.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        // The first enabled Camera on an active object tagged MainCamera.
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in Engine.cameras)
+                {
+                    if (!c.destroyed && c.m_Enabled && c.gameObjectField.activeInHierarchy && c.gameObjectField.CompareTag("MainCamera"))
+                    {
+                        return c;
+                    }
+                }
+                return null;
+            }
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        private readonly HashSet<string> triggers = new HashSet<string>();
+
+        public void SetBool(string name, bool value)
+        {
+            parameters[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            return parameters.TryGetValue(name, out object v) && v is bool b && b;
+        }
+
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+        }
+
+        // Addition for inspection: a trigger stays set, as no state machine consumes it.
+        public bool IsTriggerSet(string name)
+        {
+            return triggers.Contains(name);
+        }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        [SerializeField]
+        private AudioClip m_Clip;
+        [SerializeField]
+        private bool m_Loop;
+        [SerializeField]
+        private float m_Volume = 1f;
+        [SerializeField]
+        private bool m_Mute;
+        private bool playing;
+
+        public AudioClip clip
+        {
+            get { return m_Clip; }
+            set { m_Clip = value; }
+        }
+
+        public bool loop
+        {
+            get { return m_Loop; }
+            set { m_Loop = value; }
+        }
+
+        public float volume
+        {
+            get { return m_Volume; }
+            set { m_Volume = Mathf.Clamp01(value); }
+        }
+
+        public bool mute
+        {
+            get { return m_Mute; }
+            set { m_Mute = value; }
+        }
+
+        // Playing from Play() until Stop(), while the source is active and enabled.
+        public bool isPlaying { get { return playing && isActiveAndEnabled; } }
+
+        public void Play()
+        {
+            playing = m_Clip != null;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+        }
+
+    }
+
+    public class Renderer : Component
+    {
+        [SerializeField]
+        internal bool m_Enabled = true;
+        [SerializeField]
+        private Material[] m_Materials = { new Material("Default-Material") };
+        // Unity gives each renderer its own copies once .material(s) is read.
+        private bool instanced;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+
+        public Material[] materials
+        {
+            get
+            {
+                Instance();
+                return (Material[])m_Materials.Clone();
+            }
+            set
+            {
+                m_Materials = (Material[])value.Clone();
+                instanced = true;
+            }
+        }
+
+        public Material material
+        {
+            get
+            {
+                Instance();
+                return m_Materials.Length > 0 ? m_Materials[0] : null;
+            }
+            set { SetFirst(value); }
+        }
+
+        private void SetFirst(Material value)
+        {
+            if (m_Materials.Length == 0)
+            {
+                m_Materials = new Material[1];
+            }
+            m_Materials[0] = value;
+        }
+
+        private void Instance()
+        {
+            if (instanced)
+            {
+                return;
+            }
+            instanced = true;
+            for (int i = 0; i < m_Materials.Length; i++)
+            {
+                if (m_Materials[i] != null)
+                {
+                    Material copy = new Material(m_Materials[i]);
+                    copy.name = m_Materials[i].name + " (Instance)";
+                    m_Materials[i] = copy;
+                }
+            }
+        }
+    }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class LineRenderer : Renderer
+    {
+        [SerializeField]
+        private Vector3[] m_Positions = { Vector3.zero, new Vector3(0f, 0f, 1f) };
+
+        public int positionCount
+        {
+            get { return m_Positions.Length; }
+            set
+            {
+                Vector3[] resized = new Vector3[Mathf.Max(0, value)];
+                System.Array.Copy(m_Positions, resized, Mathf.Min(m_Positions.Length, resized.Length));
+                m_Positions = resized;
+            }
+        }
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            if (index < 0 || index >= m_Positions.Length)
+            {
+                Debug.LogError("LineRenderer.SetPosition index out of bounds!");
+                return;
+            }
+            m_Positions[index] = position;
+        }
+
+        public Vector3 GetPosition(int index)
+        {
+            if (index < 0 || index >= m_Positions.Length)
+            {
+                Debug.LogError("LineRenderer.GetPosition index out of bounds!");
+                return Vector3.zero;
+            }
+            return m_Positions[index];
+        }
+
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        [SerializeField]
+        private float m_Alpha = 1f;
+        [SerializeField]
+        private bool m_Interactable = true;
+        [SerializeField]
+        private bool m_BlocksRaycasts = true;
+        [SerializeField]
+        private bool m_IgnoreParentGroups;
+
+        public float alpha
+        {
+            get { return m_Alpha; }
+            set { m_Alpha = Mathf.Clamp01(value); }
+        }
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        public bool blocksRaycasts
+        {
+            get { return m_BlocksRaycasts; }
+            set { m_BlocksRaycasts = value; }
+        }
+
+        public bool ignoreParentGroups
+        {
+            get { return m_IgnoreParentGroups; }
+            set { m_IgnoreParentGroups = value; }
+        }
+    }
+}

@@ -1,0 +1,125 @@
+// Stand-in for UnityEngine.PlayerPrefs, part of the headless engine stand-in. Values persist in
+// PlayerPrefs.json under Application.persistentDataPath, written on every change, so a later run
+// (or Engine.Reset with the same path) sees them.
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class PlayerPrefs
+    {
+        private const string FileName = "PlayerPrefs.json";
+        // Each value is stored with its kind: "s:text", "i:12", "f:1.5".
+        private static Dictionary<string, string> values;
+        private static string loadedFrom;
+
+        private static Dictionary<string, string> Values
+        {
+            get
+            {
+                string dir = Application.persistentDataPath;
+                if (values == null || loadedFrom != dir)
+                {
+                    Load(dir);
+                }
+                return values;
+            }
+        }
+
+        internal static void Reload()
+        {
+            Load(Application.persistentDataPath);
+        }
+
+        private static void Load(string dir)
+        {
+            loadedFrom = dir;
+            values = new Dictionary<string, string>();
+            string path = Path.Combine(dir, FileName);
+            if (File.Exists(path))
+            {
+                values = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path)) ?? new Dictionary<string, string>();
+            }
+        }
+
+        public static void Save()
+        {
+            string dir = Application.persistentDataPath;
+            Dictionary<string, string> v = Values;
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, FileName), JsonSerializer.Serialize(v));
+        }
+
+        public static bool HasKey(string key)
+        {
+            return Values.ContainsKey(key);
+        }
+
+        public static void DeleteKey(string key)
+        {
+            if (Values.Remove(key))
+            {
+                Save();
+            }
+        }
+
+        public static void DeleteAll()
+        {
+            Values.Clear();
+            Save();
+        }
+
+        public static void SetString(string key, string value)
+        {
+            Set(key, "s:" + value);
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture));
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture));
+        }
+
+        public static string GetString(string key)
+        {
+            return GetString(key, "");
+        }
+
+        public static string GetString(string key, string defaultValue)
+        {
+            return Values.TryGetValue(key, out string v) && v.StartsWith("s:") ? v.Substring(2) : defaultValue;
+        }
+
+        public static int GetInt(string key)
+        {
+            return GetInt(key, 0);
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            return Values.TryGetValue(key, out string v) && v.StartsWith("i:") ? int.Parse(v.Substring(2), CultureInfo.InvariantCulture) : defaultValue;
+        }
+
+        public static float GetFloat(string key)
+        {
+            return GetFloat(key, 0f);
+        }
+
+        public static float GetFloat(string key, float defaultValue)
+        {
+            return Values.TryGetValue(key, out string v) && v.StartsWith("f:") ? float.Parse(v.Substring(2), CultureInfo.InvariantCulture) : defaultValue;
+        }
+
+        private static void Set(string key, string stored)
+        {
+            Values[key] = stored;
+            Save();
+        }
+    }
+}
