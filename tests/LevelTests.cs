@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.UI;
+using Xunit;
+
+public class LevelTests
+{
+    /// <summary>
+    /// A first launch on a save whose player already holds the given rank and progress.
+    /// </summary>
+    private static GameRun AtRank(int level, int progress, Dictionary<string, bool> claimed = null)
+    {
+        var game = new GameRun(1, dir =>
+        {
+            var data = new GameData { coin = 500, diamond = 100, playerLevel = level, currentLevelProgress = progress };
+            File.WriteAllText(Path.Combine(dir, "gameData.json"), LitJson.JsonMapper.ToJson(data));
+            if (claimed != null)
+            {
+                File.WriteAllText(Path.Combine(dir, "playerLevelReward.json"), LitJson.JsonMapper.ToJson(claimed));
+            }
+        });
+        game.Do("wait 3", "click AgreeBtn", "wait 1");
+        return game;
+    }
+
+    private static bool Clickable(string name)
+    {
+        Button button = GameHost.Find<Button>(name, 1);
+        return button != null && button.interactable;
+    }
+
+    [Fact]
+    public void LevelWindowPagesWrapsAndClaimsReachedRanksOnce()
+    {
+        using var game = AtRank(4, 30, new Dictionary<string, bool> { { "4", true } });
+        Assert.False(game.Host.IsOpen(WindowType.LevelRewardWindow));
+        game.Do("click LevelBG");
+        Assert.True(game.Host.IsOpen(WindowType.LevelWindow));
+        Assert.Equal("30/160", game.Text("ProgerssText"));
+        Assert.False(Clickable("RightRewardBtn"));
+
+        game.Do("click LeftBtn", "click RightRewardBtn", "wait 4");
+        Assert.Equal("140/140", game.Text("ProgerssText"));
+        Assert.False(Clickable("RightRewardBtn"));
+        Assert.Equal(640, game.Save<GameData>("gameData").coin);
+
+        game.Do("click LeftBtn", "click ADBtn", "wait 4");
+        Assert.Equal(880, game.Save<GameData>("gameData").coin);
+        Assert.Equal("880", game.Text("CoinText"));
+
+        game.Do("click LeftBtn");
+        Assert.Null(GameHost.Find<Button>("ADBtn", 1));
+        game.Do("click LeftBtn");
+        Assert.Equal("0/1000", game.Text("ProgerssText"));
+        Assert.Null(GameHost.Find<Button>("RightRewardBtn", 1));
+        game.Do("click RightBtn", "click RightBtn");
+        Assert.Equal("120/120", game.Text("ProgerssText"));
+
+        game.Restart();
+        game.Do("wait 3", "click LevelBG", "click LeftBtn");
+        Assert.Equal("140/140", game.Text("ProgerssText"));
+        Assert.False(Clickable("RightRewardBtn"));
+        Assert.False(Clickable("ADBtn"));
+    }
+
+    [Fact]
+    public void NewRankPopupPaysOnceAndCloses()
+    {
+        using var game = AtRank(6, 50);
+        Assert.True(game.Host.IsOpen(WindowType.LevelRewardWindow));
+        Assert.Equal("白银5段位领取奖励", game.Text("LevelNameRewardText"));
+        Assert.Equal("200", game.Text("RewardText"));
+
+        game.Do("click RightBtn", "wait 4");
+        Assert.False(game.Host.IsOpen(WindowType.LevelRewardWindow));
+        Assert.Equal(700, game.Save<GameData>("gameData").coin);
+        Assert.Equal("700", game.Text("CoinText"));
+
+        game.Restart();
+        game.Do("wait 3");
+        Assert.True(game.Host.IsOpen(WindowType.StartWindow));
+        Assert.False(game.Host.IsOpen(WindowType.LevelRewardWindow));
+    }
+}
