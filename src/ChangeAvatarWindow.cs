@@ -7,8 +7,7 @@ using Helper;
 public class ChangeAvatarWindow : BaseWindow
 {
     /// <summary>
-    /// Stays 0 until an avatar is clicked, so ChangeBtn with no click saves 0, not the current
-    /// avatar.
+    /// The avatar marked in the list: the saved one on open, then the one clicked.
     /// </summary>
     int avatarId;
 
@@ -80,9 +79,10 @@ public class ChangeAvatarWindow : BaseWindow
                 avatarId = name.Id;
             });
 
-            // Marks the saved avatar on open, but leaves avatarId unchanged.
+            // Marks the saved avatar on open.
             if (name.Id == StaticConstVariable.gameData.avatarId)
             {
+                avatarId = name.Id;
                 SelectedFlag.SetParent(g.transform, false);
                 SelectedFlag.transform.localPosition = Vector3.zero;
                 CurrentAvatar.sprite = g.transform.GetComponent<Image>().sprite;
