@@ -31,9 +31,9 @@ public class SignRewardManager : MonoSingleton<SignRewardManager>
             // backward.
             if (StaticConstVariable.todaySign.today != DateTime.Now.ToString("yyyy-MM-dd"))
             {
-                // When the 7-day cycle is complete and today was signed, a fresh record starts at
-                // day 1, keeping only the guide flag.
-                if (StaticConstVariable.todaySign.signDays == 7 && StaticConstVariable.todaySign.todayIsSign)
+                // When the 7-day cycle is complete, a fresh record starts at day 1, keeping only the
+                // guide flag.
+                if (StaticConstVariable.todaySign.signDays == 7)
                 {
                     if(StaticConstVariable.todaySign.isGuide)
                     {
