@@ -1,4 +1,4 @@
-// Stand-in for DOTween's core types (DG.Tweening: Tween, Tweener, TweenCallback, LoopType, Ease),
+// Stand-in for DOTween's core types (DG.Tweening: Tween, Tweener, TweenCallback, LoopType),
 // part of the headless engine stand-in. Tweens advance with the engine clock at Engine.OnTweenStep.
 using System;
 using System.Collections.Generic;
@@ -14,47 +14,6 @@ namespace DG.Tweening
         Yoyo
     }
 
-    // Accepted by SetEase; every tween runs linearly here.
-    public enum Ease
-    {
-        Unset,
-        Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        InQuad,
-        OutQuad,
-        InOutQuad,
-        InCubic,
-        OutCubic,
-        InOutCubic,
-        InQuart,
-        OutQuart,
-        InOutQuart,
-        InQuint,
-        OutQuint,
-        InOutQuint,
-        InExpo,
-        OutExpo,
-        InOutExpo,
-        InCirc,
-        OutCirc,
-        InOutCirc,
-        InElastic,
-        OutElastic,
-        InOutElastic,
-        InBack,
-        OutBack,
-        InOutBack,
-        InBounce,
-        OutBounce,
-        InOutBounce,
-        Flash,
-        InFlash,
-        OutFlash,
-        InOutFlash
-    }
-
     public abstract class Tween
     {
         private const double Epsilon = 1e-4;
@@ -66,7 +25,6 @@ namespace DG.Tweening
         internal float delay;
         internal int loops = 1;
         internal LoopType loopType = LoopType.Restart;
-        internal Ease ease = Ease.Linear;
         internal bool active = true;
 
         private readonly Action startup;
