@@ -125,6 +125,13 @@ public class StartWindow : BaseWindow
                         // before the scene change so that the main scene reads the new values.
                         StaticConstVariable.gameMode = GameMode._5v5_tuanzhan;
                         StaticConstVariable.startMode = StartMode.Wild;
+                        // No MatchWindow runs here, so the names the main scene hands its ten
+                        // fighters are issued as MatchWindow issues them.
+                        ModuleManager.Instance.playerNameMgr.AddPlayerName(new PlayerName { Id = StaticConstVariable.gameData.avatarId, Name = StaticConstVariable.gameData.name });
+                        for (int j = 1; j < 10; j++)
+                        {
+                            ModuleManager.Instance.playerNameMgr.AddAIPlayerName();
+                        }
                         ModuleManager.Instance.windowManager.CloseWindow(WindowType.StartWindow);
                         SingletonMono<SceneMgr>.Instance.GotoMain();
                         string content = "狂暴开始";
