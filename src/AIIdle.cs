@@ -42,7 +42,7 @@ public class AIIdle: EntityFSM
                 {
                     fsm.ToNext(FSMState.Move);
                 }
-            }, Random.Range((int)(fsm.playerBase.AIAction.IdleMinTime * 1000), (int)fsm.playerBase.AIAction.IdleMaxTime * 1000));
+            }, Random.Range((int)(fsm.playerBase.AIAction.IdleMinTime * 1000), (int)(fsm.playerBase.AIAction.IdleMaxTime * 1000)));
         }
 
 
