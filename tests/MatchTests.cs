@@ -135,7 +135,7 @@ public class MatchTests
     /// <summary>
     /// Plays until MatchWindow has loaded the main scene and every fighter has spawned.
     /// </summary>
-    private static void Spawned(GameRun game)
+    internal static void Spawned(GameRun game)
     {
         for (int i = 0; i < 200 && Crown() == null; i++)
         {
@@ -148,7 +148,7 @@ public class MatchTests
         return Engine.AllGameObjects.FirstOrDefault(g => g.name == "Crown(Clone)")?.transform;
     }
 
-    private static void RoundStarted(GameRun game)
+    internal static void RoundStarted(GameRun game)
     {
         for (int i = 0; i < 60 && !StartTimeCtrl.Instance.isStartTime; i++)
         {
@@ -162,7 +162,7 @@ public class MatchTests
     /// <summary>
     /// A fighter of the tag, other than the player, that the hook can take now.
     /// </summary>
-    private static PlayerBase Target(string tag)
+    internal static PlayerBase Target(string tag)
     {
         return MainScene.Instance.playerBaseList.First(f => f.tag == tag && f != MainScene.Instance.player
             && f.gameObject.activeSelf && !f.playerData.isInvincible && f.playerFSM.currentState != FSMState.Catch);
@@ -172,7 +172,7 @@ public class MatchTests
     /// A tap throws the player's hook straight ahead; until the hook reaches it, the target is held
     /// stunned on the hook's line, in reach. Returns once the hook is back.
     /// </summary>
-    private static void Throw(GameRun game, PlayerBase player, PlayerBase target)
+    internal static void Throw(GameRun game, PlayerBase player, PlayerBase target)
     {
         float x = player.transform.position.x;
         game.Do("stick 0 0", "release");
@@ -192,7 +192,7 @@ public class MatchTests
         while (++frames < 120 && player.hookGo != null && player.hookGo.activeSelf);
     }
 
-    private static string Bar(PlayerBase fighter, string name)
+    internal static string Bar(PlayerBase fighter, string name)
     {
         return fighter.hPCtrl.GetComponentsInChildren<Text>().First(t => t.name == name).text;
     }
