@@ -42,13 +42,6 @@ namespace DG.Tweening
                 p => target.position = Lerp.Of(start, endValue, p));
         }
 
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
-        {
-            Vector3 start = Vector3.zero;
-            return new Tweener(target, duration, () => start = target.localPosition,
-                p => target.localPosition = Lerp.Of(start, endValue, p));
-        }
-
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
             float start = 0;

@@ -82,11 +82,6 @@ namespace UnityEngine
             keywords.Add(keyword);
         }
 
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return keywords.Contains(keyword);
-        }
-
         internal override Object CloneAsset()
         {
             Material copy = new Material(this);

@@ -34,20 +34,9 @@ namespace UnityEngine
             parameters[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            return parameters.TryGetValue(name, out object v) && v is bool b && b;
-        }
-
         public void SetTrigger(string name)
         {
             triggers.Add(name);
-        }
-
-        // Addition for inspection: a trigger stays set, as no state machine consumes it.
-        public bool IsTriggerSet(string name)
-        {
-            return triggers.Contains(name);
         }
     }
 
@@ -57,10 +46,6 @@ namespace UnityEngine
         private AudioClip m_Clip;
         [SerializeField]
         private bool m_Loop;
-        [SerializeField]
-        private float m_Volume = 1f;
-        [SerializeField]
-        private bool m_Mute;
         private bool playing;
 
         public AudioClip clip
@@ -73,18 +58,6 @@ namespace UnityEngine
         {
             get { return m_Loop; }
             set { m_Loop = value; }
-        }
-
-        public float volume
-        {
-            get { return m_Volume; }
-            set { m_Volume = Mathf.Clamp01(value); }
-        }
-
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
         }
 
         // Playing from Play() until Stop(), while the source is active and enabled.
@@ -182,17 +155,6 @@ namespace UnityEngine
         [SerializeField]
         private Vector3[] m_Positions = { Vector3.zero, new Vector3(0f, 0f, 1f) };
 
-        public int positionCount
-        {
-            get { return m_Positions.Length; }
-            set
-            {
-                Vector3[] resized = new Vector3[Mathf.Max(0, value)];
-                System.Array.Copy(m_Positions, resized, Mathf.Min(m_Positions.Length, resized.Length));
-                m_Positions = resized;
-            }
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
             if (index < 0 || index >= m_Positions.Length)
@@ -222,8 +184,6 @@ namespace UnityEngine
         [SerializeField]
         private bool m_Interactable = true;
         [SerializeField]
-        private bool m_BlocksRaycasts = true;
-        [SerializeField]
         private bool m_IgnoreParentGroups;
 
         public float alpha
@@ -236,12 +196,6 @@ namespace UnityEngine
         {
             get { return m_Interactable; }
             set { m_Interactable = value; }
-        }
-
-        public bool blocksRaycasts
-        {
-            get { return m_BlocksRaycasts; }
-            set { m_BlocksRaycasts = value; }
         }
 
         public bool ignoreParentGroups

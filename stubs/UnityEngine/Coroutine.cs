@@ -24,7 +24,6 @@ namespace UnityEngine
     // Everything here completes at once.
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get { return true; } }
 
         public float progress { get { return 1f; } }
     }

@@ -161,16 +161,6 @@ namespace UnityEngine
             }
         }
 
-        // Steps until Time.time has advanced by `seconds`.
-        public static void Run(float seconds)
-        {
-            double end = now + seconds;
-            while (now + TimeEpsilon < end)
-            {
-                Step();
-            }
-        }
-
         internal static IEnumerable<GameObject> LiveObjects()
         {
             for (int i = 0; i < objects.Count; i++)

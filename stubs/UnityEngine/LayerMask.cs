@@ -29,18 +29,6 @@ namespace UnityEngine
             return layerName != null && layers.TryGetValue(layerName, out int layer) ? layer : -1;
         }
 
-        public static string LayerToName(int layer)
-        {
-            foreach (KeyValuePair<string, int> pair in layers)
-            {
-                if (pair.Value == layer)
-                {
-                    return pair.Key;
-                }
-            }
-            return "";
-        }
-
         public static implicit operator int(LayerMask mask)
         {
             return mask.mask;

@@ -32,11 +32,6 @@ namespace UnityEngine
             }
         }
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Engine.AddInvoke(this, methodName, time, -1f);

@@ -23,14 +23,8 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { return sceneName ?? ""; } }
 
-        public int buildIndex { get { return Engine.SceneIndex(name); } }
-
         public bool isLoaded { get { return !string.IsNullOrEmpty(sceneName); } }
 
-        public bool IsValid()
-        {
-            return isLoaded;
-        }
     }
 
     public static class SceneManager

@@ -15,7 +15,6 @@ namespace UnityEngine.UI
             set { m_Color = value; }
         }
 
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public class Text : Graphic
