@@ -17,11 +17,8 @@ namespace AnyThinkAds.Api
 
     public class ATSDKAPI
     {
-        public const int PERSONALIZED = 0;
-        public const int NONPERSONALIZED = 1;
         public const int UNKNOWN = 2;
 
-        public const int kATUserLocationUnknown = 0;
         public const int kATUserLocationInEU = 1;
         public const int kATUserLocationOutOfEU = 2;
 

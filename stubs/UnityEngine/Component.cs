@@ -87,7 +87,6 @@ namespace UnityEngine
         {
             return gameObjectField.GetComponentsInChildren(type, includeInactive);
         }
-
     }
 
     public class Behaviour : Component

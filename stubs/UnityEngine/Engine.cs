@@ -40,7 +40,6 @@ namespace UnityEngine
         private static HashSet<long> overlaps = new HashSet<long>();
         private static HashSet<long> nextOverlaps = new HashSet<long>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        private static readonly List<string> sceneOrder = new List<string>();
         private static readonly Dictionary<Type, MethodInfo[]> messageTables = new Dictionary<Type, MethodInfo[]>();
         private static readonly Dictionary<Type, MethodInfo> triggerMethods = new Dictionary<Type, MethodInfo>();
         private static readonly Dictionary<(Type, string), MethodInfo> invokeMethods = new Dictionary<(Type, string), MethodInfo>();
@@ -124,10 +123,6 @@ namespace UnityEngine
         // build creates the scene's objects; SceneManager.LoadScene(name) calls it.
         public static void RegisterScene(string name, Action build)
         {
-            if (!scenes.ContainsKey(name))
-            {
-                sceneOrder.Add(name);
-            }
             scenes[name] = build;
         }
 
@@ -171,11 +166,6 @@ namespace UnityEngine
                     yield return go;
                 }
             }
-        }
-
-        internal static int SceneIndex(string name)
-        {
-            return sceneOrder.IndexOf(name);
         }
 
         internal static bool HasScene(string name)

@@ -69,6 +69,5 @@ namespace UnityEngine
             }
             return a + delta * Clamp01(t);
         }
-
     }
 }

@@ -31,6 +31,5 @@ namespace UnityEngine
         {
             get { return (float)(generator.Next() / (double)(int.MaxValue - 1)); }
         }
-
     }
 }

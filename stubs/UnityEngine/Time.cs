@@ -9,6 +9,5 @@ namespace UnityEngine
         public static float deltaTime { get { return 1f / 60f; } }
 
         public static int frameCount { get { return Engine.frameCount; } }
-
     }
 }

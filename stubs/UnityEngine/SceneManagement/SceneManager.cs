@@ -22,9 +22,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get { return sceneName ?? ""; } }
-
-        public bool isLoaded { get { return !string.IsNullOrEmpty(sceneName); } }
-
     }
 
     public static class SceneManager

@@ -14,7 +14,6 @@ namespace UnityEngine.UI
             get { return m_Color; }
             set { m_Color = value; }
         }
-
     }
 
     public class Text : Graphic

@@ -16,31 +16,6 @@ namespace UnityEngine.UI
             get { return m_Interactable; }
             set { m_Interactable = value; }
         }
-
-        // Interactable unless switched off here or by a CanvasGroup above (as Unity's IsInteractable).
-        public bool IsInteractable()
-        {
-            if (!m_Interactable)
-            {
-                return false;
-            }
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.enabled)
-                {
-                    if (!group.interactable)
-                    {
-                        return false;
-                    }
-                    if (group.ignoreParentGroups)
-                    {
-                        break;
-                    }
-                }
-            }
-            return true;
-        }
     }
 
     public class Button : Selectable
@@ -64,7 +39,7 @@ namespace UnityEngine.UI
         // reported through Debug.LogError, as Unity's event system does.
         public bool Click()
         {
-            if (destroyed || !gameObject.live || !gameObject.activeInHierarchy || !enabled || !IsInteractable())
+            if (destroyed || !gameObject.live || !gameObject.activeInHierarchy || !enabled || !interactable)
             {
                 return false;
             }
@@ -106,7 +81,6 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(value);
             }
         }
-
     }
 
     public class InputField : Selectable
