@@ -58,9 +58,12 @@ public sealed class GameRun : IDisposable
         return LitJson.JsonMapper.ToObject<T>(File.ReadAllText(Path.Combine(SaveDir, name + ".json")));
     }
 
-    public void Write(string name, object value)
+    /// <summary>
+    /// Writes a save file the way the game's IOManager does, e.g. from a prepare callback.
+    /// </summary>
+    public static void Write(string saveDir, string name, object value)
     {
-        File.WriteAllText(Path.Combine(SaveDir, name + ".json"), LitJson.JsonMapper.ToJson(value));
+        File.WriteAllText(Path.Combine(saveDir, name + ".json"), LitJson.JsonMapper.ToJson(value));
     }
 
     public static T Config<T>(string name)

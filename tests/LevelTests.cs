@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine.UI;
 using Xunit;
 
@@ -13,10 +12,10 @@ public class LevelTests
         var game = new GameRun(1, dir =>
         {
             var data = new GameData { coin = 500, diamond = 100, playerLevel = level, currentLevelProgress = progress };
-            File.WriteAllText(Path.Combine(dir, "gameData.json"), LitJson.JsonMapper.ToJson(data));
+            GameRun.Write(dir, "gameData", data);
             if (claimed != null)
             {
-                File.WriteAllText(Path.Combine(dir, "playerLevelReward.json"), LitJson.JsonMapper.ToJson(claimed));
+                GameRun.Write(dir, "playerLevelReward", claimed);
             }
         });
         game.Do("wait 3", "click AgreeBtn", "wait 1");

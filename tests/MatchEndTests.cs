@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,8 +16,7 @@ public class MatchEndTests
     /// </summary>
     private static GameRun InMatch(string mode, int diamonds = 100)
     {
-        var game = new GameRun(1, dir => File.WriteAllText(Path.Combine(dir, "gameData.json"),
-            LitJson.JsonMapper.ToJson(new GameData { coin = 500, diamond = diamonds })));
+        var game = new GameRun(1, dir => GameRun.Write(dir, "gameData", new GameData { coin = 500, diamond = diamonds }));
         game.Do("wait 3", "click AgreeBtn", "wait 1", "click StartBtn", "click " + mode);
         MatchTests.Spawned(game);
         MatchTests.RoundStarted(game);

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -46,8 +45,7 @@ public class MatchTests
     [Fact]
     public void RandomBtnShowsOnceTheGuideIsDoneAndStartsThePickedMode()
     {
-        using var game = new GameRun(1, dir => File.WriteAllText(Path.Combine(dir, "SignReward.json"),
-            LitJson.JsonMapper.ToJson(new TodaySign { isGuide = true })));
+        using var game = new GameRun(1, dir => GameRun.Write(dir, "SignReward", new TodaySign { isGuide = true }));
         game.Do("wait 3", "click AgreeBtn", "wait 1", "click RandomBtn");
         Spawned(game);
         TodaySign sign = game.Save<TodaySign>("SignReward");

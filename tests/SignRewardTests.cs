@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine.UI;
 using Xunit;
 
@@ -82,7 +81,7 @@ public class SignRewardTests
     private static GameRun AtHomeAfter(TodaySign yesterday)
     {
         yesterday.today = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
-        var game = new GameRun(1, dir => File.WriteAllText(Path.Combine(dir, "SignReward.json"), LitJson.JsonMapper.ToJson(yesterday)));
+        var game = new GameRun(1, dir => GameRun.Write(dir, "SignReward", yesterday));
         game.Do("wait 3", "click AgreeBtn", "wait 1");
         return game;
     }
