@@ -17,9 +17,8 @@ public class MatchEndTests
     private static GameRun InMatch(string mode, int diamonds = 100)
     {
         var game = new GameRun(1, dir => GameRun.Write(dir, "gameData", new GameData { coin = 500, diamond = diamonds }));
-        game.Do("wait 3", "click AgreeBtn", "wait 1", "click StartBtn", "click " + mode);
-        MatchTests.Spawned(game);
-        MatchTests.RoundStarted(game);
+        game.Do("wait 3", "click AgreeBtn", "wait 1");
+        MatchTests.Play(game, mode);
         return game;
     }
 

@@ -76,9 +76,7 @@ public class MatchTests
     public void PlayersThrowCatchesAnEnemyDragsItBackAndRescuesAStrandedTeamMate()
     {
         using var game = GameRun.AtHome();
-        game.Do("click StartBtn", "click 5v5_tuanzhan");
-        Spawned(game);
-        RoundStarted(game);
+        Play(game, "5v5_tuanzhan");
         PlayerBase player = MainScene.Instance.player;
         PlayerBase enemy = Target("Enemy");
 
@@ -104,9 +102,7 @@ public class MatchTests
     public void KillsCountOnTheHudLevelUpShowTheStreakBannerAndTheTimerEndsTheMatch()
     {
         using var game = GameRun.AtHome();
-        game.Do("click StartBtn", "click 5v5_miaosha");
-        Spawned(game);
-        RoundStarted(game);
+        Play(game, "5v5_miaosha");
         PlayerBase player = MainScene.Instance.player;
         PlayerBase first = Target("Enemy");
         Throw(game, player, first);
@@ -128,6 +124,16 @@ public class MatchTests
         game.Do("wait 60");
         Assert.Equal("0", game.Text("TimeText"));
         Assert.True(game.Host.IsOpen(WindowType.RankWindow));
+    }
+
+    /// <summary>
+    /// From the home screen, starts a match of the mode and plays past its countdown.
+    /// </summary>
+    internal static void Play(GameRun game, string mode)
+    {
+        game.Do("click StartBtn", "click " + mode);
+        Spawned(game);
+        RoundStarted(game);
     }
 
     /// <summary>
