@@ -18,6 +18,7 @@ public class GameHost : IDisposable
     public readonly List<string> Lines = new List<string>();
     private readonly Action<string> echo;
     private readonly HashSet<WindowType> openWindows = new HashSet<WindowType>();
+    private static readonly WindowType[] windowTypes = (WindowType[])Enum.GetValues(typeof(WindowType));
     private ModuleManager manager;
 
     public GameHost(string saveDir, int seed = 0, Action<string> echo = null)
@@ -159,7 +160,7 @@ public class GameHost : IDisposable
                 return;
             }
         }
-        foreach (WindowType type in Enum.GetValues(typeof(WindowType)))
+        foreach (WindowType type in windowTypes)
         {
             bool open = IsOpen(type);
             if (open != openWindows.Contains(type))
