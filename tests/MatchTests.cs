@@ -98,6 +98,35 @@ public class MatchTests
         Assert.Contains(MainScene.Instance.playerBaseList, f => f.tag == "Friend" && f.ChaseTarget == enemy.transform);
     }
 
+    /// <summary>
+    /// The blades are colliders on children of the weapon's Rigidbody root, where WeaponCtrl listens.
+    /// </summary>
+    [Fact]
+    public void PlayersSpinningWeaponHurtsAnEnemyInReachAndSparesATeamMate()
+    {
+        using var game = GameRun.AtHome();
+        Play(game, "5v5_tuanzhan");
+        PlayerBase player = MainScene.Instance.player;
+        PlayerBase enemy = Target("Enemy");
+        PlayerBase mate = Target("Friend");
+        var drops = new System.Collections.Generic.List<float>();
+        for (int i = 0; i < 50; i++)
+        {
+            enemy.transform.position = player.transform.position + new Vector3(2, 0, 0);
+            mate.transform.position = player.transform.position + new Vector3(-2, 0, 0);
+            float hp = enemy.playerData.hp;
+            game.Do("wait 0.02");
+            if (enemy.playerData.hp < hp)
+            {
+                drops.Add(hp - enemy.playerData.hp);
+            }
+        }
+        Assert.NotEmpty(drops);
+        Assert.All(drops, d => Assert.Equal(player.playerData.atk, d));
+        Assert.Contains(player, enemy.attackPlayers);
+        Assert.Equal(mate.playerData.maxHP, mate.playerData.hp);
+    }
+
     [Fact]
     public void KillsCountOnTheHudLevelUpShowTheStreakBannerAndTheTimerEndsTheMatch()
     {

@@ -719,8 +719,24 @@ namespace UnityEngine
                     overlaps.Remove(key);
                     continue;
                 }
-                SendTrigger(a.gameObjectField, b);
-                SendTrigger(b.gameObjectField, a);
+                SendTriggers(a, b);
+                SendTriggers(b, a);
+            }
+        }
+
+        // As in Unity, the collider's object hears the contact and so does the object of the
+        // Rigidbody the collider belongs to (the nearest one on it or above it), when that is another.
+        private static void SendTriggers(Collider c, Collider other)
+        {
+            SendTrigger(c.gameObjectField, other);
+            Transform t = c.gameObjectField.transform;
+            while (t != null && t.GetComponent<Rigidbody>() == null)
+            {
+                t = t.parent;
+            }
+            if (t != null && !ReferenceEquals(t.gameObject, c.gameObjectField))
+            {
+                SendTrigger(t.gameObject, other);
             }
         }
 
