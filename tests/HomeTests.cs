@@ -104,6 +104,23 @@ public class HomeTests
     }
 
     [Fact]
+    public void LeftAndRightTogglesSwitchOverAsAPair()
+    {
+        using var game = GameRun.AtHome();
+        game.Do("click SettingsBtn", "wait 1", "toggle LeftToggle on");
+        Assert.False(On("RightToggle"));
+        game.Do("toggle LeftToggle off");
+        Assert.True(On("LeftToggle"));
+        game.Do("click QuitBtn", "wait 1");
+        Assert.False(game.Save<Settings>("settings").isRight);
+
+        game.Do("click SettingsBtn", "wait 1", "toggle RightToggle on");
+        Assert.False(On("LeftToggle"));
+        game.Do("click QuitBtn", "wait 1");
+        Assert.True(game.Save<Settings>("settings").isRight);
+    }
+
+    [Fact]
     public void AddCoinBtnPaysWatchAdRewardCoinAfterTheCollectAnimation()
     {
         using var game = GameRun.AtHome();

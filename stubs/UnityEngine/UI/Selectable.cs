@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Selectable, Button, Toggle and InputField, part of the headless engine
+// Stand-in for UnityEngine.UI.Selectable, Button, Toggle, ToggleGroup and InputField, part of the headless engine
 // stand-in. Addition: Button.Click() plays a player's click.
 using System;
 using UnityEngine.EventSystems;
@@ -64,23 +64,54 @@ namespace UnityEngine.UI
 
         [SerializeField]
         private bool m_IsOn;
+        [SerializeField]
+        private ToggleGroup m_Group;
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        // Setting a new value fires onValueChanged.
+        // Setting a new value fires onValueChanged. In a group, turning one on first turns the
+        // others off, each firing its onValueChanged, and the one that is on can't be turned off.
         public bool isOn
         {
             get { return m_IsOn; }
             set
             {
-                if (m_IsOn == value)
+                bool grouped = m_Group != null && m_Group.toggles.Contains(this);
+                if (m_IsOn == value || (grouped && !value))
                 {
                     return;
+                }
+                if (grouped)
+                {
+                    foreach (Toggle other in m_Group.toggles.ToArray())
+                    {
+                        if (other != this && other.m_IsOn)
+                        {
+                            other.m_IsOn = false;
+                            other.onValueChanged.Invoke(false);
+                        }
+                    }
                 }
                 m_IsOn = value;
                 onValueChanged.Invoke(value);
             }
         }
+
+        private void OnEnable()
+        {
+            m_Group?.toggles.Add(this);
+        }
+
+        private void OnDisable()
+        {
+            m_Group?.toggles.Remove(this);
+        }
+    }
+
+    // The toggles of one group: at most one of them is on.
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly System.Collections.Generic.List<Toggle> toggles = new System.Collections.Generic.List<Toggle>();
     }
 
     public class InputField : Selectable
