@@ -186,6 +186,32 @@ public class MatchEndTests
     }
 
     /// <summary>
+    /// RankWindow's BackBtn leaves the results for the home screen without paying them, and a new
+    /// match can start.
+    /// </summary>
+    [Fact]
+    public void ResultsBackBtnGoesHomeUnpaid()
+    {
+        using var game = InMatch("5v5_tuanzhan");
+        while (!game.Host.IsOpen(WindowType.RankWindow))
+        {
+            game.Do("wait 1");
+        }
+        game.Do("wait 3", "click BackBtn 2", "wait 1");
+        Assert.Equal("Start", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.True(game.Host.IsOpen(WindowType.StartWindow));
+        Assert.False(game.Host.IsOpen(WindowType.RankWindow));
+        Assert.False(game.Host.IsOpen(WindowType.GameWindow));
+        Assert.False(game.Host.IsOpen(WindowType.ReliveWindow));
+        game.Do("wait 3");
+        Assert.Equal(500, game.Save<GameData>("gameData").coin);
+        Assert.Equal("500", game.Text("CoinText"));
+
+        MatchTests.Play(game, "5v5_tuanzhan");
+        Assert.True(game.Host.IsOpen(WindowType.GameWindow));
+    }
+
+    /// <summary>
     /// ContinueBtn pays the results' coins and opens the chests: 2 or 3 open free and pay, a further
     /// one and ADBtn's three open after a video. NoNeedBtn returns home and ends the guide
     /// (RandomBtn shows); an interstitial follows only a match without a rewarded video. Nothing
