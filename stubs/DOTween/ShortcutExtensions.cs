@@ -69,11 +69,6 @@ namespace DG.Tweening
                 p => target.localScale = Lerp.Of(start, endValue, p));
         }
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
-        }
-
         // Kills the tweens whose target is this component; returns how many.
         public static int DOKill(this Component target, bool complete = false)
         {

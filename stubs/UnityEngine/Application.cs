@@ -15,8 +15,6 @@ namespace UnityEngine
         // Receives every Debug.Log / LogWarning / LogError.
         public static event LogCallback logMessageReceived;
 
-        public static event Action quitting;
-
         // Addition: true once Quit() was called (cleared by Engine.Reset).
         public static bool isQuitRequested;
 
@@ -43,7 +41,6 @@ namespace UnityEngine
         public static void Quit()
         {
             isQuitRequested = true;
-            quitting?.Invoke();
         }
 
         public static void OpenURL(string url)

@@ -8,10 +8,6 @@ namespace UnityEngine
     {
         private readonly string content;
 
-        public TextAsset() : this("")
-        {
-        }
-
         public TextAsset(string text)
         {
             content = text ?? "";
@@ -39,9 +35,6 @@ namespace UnityEngine
         {
             this.name = name;
         }
-
-        // Placeholders carry no samples.
-        public float length { get { return 0f; } }
     }
 
     public class Material : Object
@@ -61,20 +54,9 @@ namespace UnityEngine
             keywords = new HashSet<string>(source.keywords);
         }
 
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
         public void SetColor(string name, Color value)
         {
             colors[name] = value;
-        }
-
-        public Color GetColor(string name)
-        {
-            return colors.TryGetValue(name, out Color c) ? c : (name == "_Color" ? Color.white : Color.clear);
         }
 
         public void EnableKeyword(string keyword)

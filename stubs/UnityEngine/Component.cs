@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour, part of the headless engine stand-in.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -33,44 +31,14 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return gameObjectField.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return gameObjectField.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObjectField.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObjectField.GetComponents<T>();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return gameObjectField.GetComponents(type);
-        }
-
         public T GetComponentInChildren<T>()
         {
             return gameObjectField.GetComponentInChildren<T>(false);
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return gameObjectField.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return gameObjectField.GetComponentInChildren(type, false);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -81,11 +49,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return gameObjectField.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            return gameObjectField.GetComponentsInChildren(type, includeInactive);
         }
     }
 

@@ -80,7 +80,7 @@ namespace UnityEngine
         internal bool m_Enabled = true;
         [SerializeField]
         private Material[] m_Materials = { new Material("Default-Material") };
-        // Unity gives each renderer its own copies once .material(s) is read.
+        // Unity gives each renderer its own copies once .materials is read.
         private bool instanced;
 
         public bool enabled
@@ -101,25 +101,6 @@ namespace UnityEngine
                 m_Materials = (Material[])value.Clone();
                 instanced = true;
             }
-        }
-
-        public Material material
-        {
-            get
-            {
-                Instance();
-                return m_Materials.Length > 0 ? m_Materials[0] : null;
-            }
-            set { SetFirst(value); }
-        }
-
-        private void SetFirst(Material value)
-        {
-            if (m_Materials.Length == 0)
-            {
-                m_Materials = new Material[1];
-            }
-            m_Materials[0] = value;
         }
 
         private void Instance()
@@ -162,16 +143,6 @@ namespace UnityEngine
                 return;
             }
             m_Positions[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            if (index < 0 || index >= m_Positions.Length)
-            {
-                Debug.LogError("LineRenderer.GetPosition index out of bounds!");
-                return Vector3.zero;
-            }
-            return m_Positions[index];
         }
     }
 

@@ -24,8 +24,6 @@ namespace UnityEngine
     // Everything here completes at once.
     public class AsyncOperation : YieldInstruction
     {
-
-        public float progress { get { return 1f; } }
     }
 
     public sealed class Coroutine : YieldInstruction

@@ -7,10 +7,8 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
-        Log = 3,
-        Exception = 4
+        Log = 3
     }
 
     public static class Debug
@@ -20,29 +18,14 @@ namespace UnityEngine
             Application.Emit(Text(message), "", LogType.Log);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
         public static void LogWarning(object message)
         {
             Application.Emit(Text(message), "", LogType.Warning);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogError(object message)
         {
             Application.Emit(Text(message), "", LogType.Error);
-        }
-
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
         }
 
         // An exception from a lifecycle method, coroutine, Invoke or trigger message: reported as an

@@ -116,7 +116,6 @@ namespace UnityEngine
             Application.isQuitRequested = false;
             Resources.ClearCache();
             PlayerPrefs.Reload();
-            AndroidJavaObject.Calls.Clear();
             OnReset?.Invoke();
         }
 
@@ -506,18 +505,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (InvokeEntry e in invokes)
-            {
-                if (!e.cancelled && ReferenceEquals(e.owner, owner) && (method == null || e.method == method))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
         private static void InvokePhase()
         {
             int count = invokes.Count;
@@ -819,7 +806,6 @@ namespace UnityEngine
             {
                 Debug.ReportException(e);
             }
-            SceneManagement.SceneManager.RaiseSceneLoaded(SceneManagement.SceneManager.GetActiveScene());
         }
 
         private static void Compact()

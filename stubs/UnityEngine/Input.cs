@@ -22,11 +22,6 @@ namespace UnityEngine
             return held[Check(button)];
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return down[Check(button)];
-        }
-
         public static bool GetMouseButtonUp(int button)
         {
             return up[Check(button)];
@@ -54,12 +49,6 @@ namespace UnityEngine
             {
                 pendingUp[button] = true;
             }
-        }
-
-        // Addition: the value GetAxis returns for this axis until changed.
-        public static void SetAxis(string axisName, float value)
-        {
-            axes[axisName] = value;
         }
 
         internal static void BeginFrame()

@@ -16,29 +16,9 @@ namespace UnityEngine
             { "Model", 8 }
         };
 
-        private int mask;
-
-        public int value
-        {
-            get { return mask; }
-            set { mask = value; }
-        }
-
         public static int NameToLayer(string layerName)
         {
             return layerName != null && layers.TryGetValue(layerName, out int layer) ? layer : -1;
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.mask;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask m = default(LayerMask);
-            m.mask = intVal;
-            return m;
         }
     }
 }

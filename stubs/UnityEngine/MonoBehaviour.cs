@@ -47,21 +47,6 @@ namespace UnityEngine
             Engine.CancelInvoke(this, null);
         }
 
-        public void CancelInvoke(string methodName)
-        {
-            Engine.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Engine.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.IsInvoking(this, methodName);
-        }
-
         // Runs at once until the first yield; the rest follows the frames.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -86,21 +71,6 @@ namespace UnityEngine
             if (routine != null && routine.owner == this)
             {
                 routine.Stop();
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (routine == null)
-            {
-                return;
-            }
-            foreach (Coroutine c in coroutines.ToArray())
-            {
-                if (ReferenceEquals(c.routine, routine))
-                {
-                    c.Stop();
-                }
             }
         }
 

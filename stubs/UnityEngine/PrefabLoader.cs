@@ -11,14 +11,12 @@
 //   the tag), `!` (the object is inactive: activeSelf false).
 // - Component token: a type's simple name (engine types such as Image, Button, Text, SphereCollider,
 //   or game types such as PurchaseItem, by simple name), optionally `(field=value,...)` with no
-//   spaces. Fields: public fields, [SerializeField] fields or public settable properties.
-// - Values: numbers, true/false, enum member names, plain strings (no spaces, commas or
-//   parentheses), vectors and colours as `x;y;z` / `r;g;b;a`; a Sprite, AudioClip or Material field
-//   takes a Resources path (`sprite=Sprites/Common/Coin`). A GameObject, Transform or component
-//   field takes the name of an object in the same prefab, or else a Resources prefab path.
-// - `Transform(localPosition=0;1;0,localEulerAngles=..,localScale=..)` sets the transform; the token
-//   `RectTransform` (optional fields sizeDelta, anchoredPosition and the Transform ones) makes the
-//   object's transform a RectTransform.
+//   spaces. Fields: [SerializeField] fields or public settable properties.
+// - Values: numbers, true/false, plain strings (no spaces, commas or parentheses), vectors as
+//   `x;y;z`; a Sprite field takes a Resources path (`sprite=Sprites/Common/Coin`); a component field
+//   takes the name of an object in the same prefab (`m_Group=SettingsWindow`).
+// - The token `RectTransform` makes the object's transform a RectTransform;
+//   `RectTransform(localPosition=0;1;0)` also sets its local position.
 // - The loaded prefab is an asset, not live: no Awake/OnEnable until it is instantiated.
 // A malformed line or unknown component/field is reported through Debug.LogError and skipped.
 using System;
@@ -126,7 +124,7 @@ namespace UnityEngine
                     args = token.Substring(open + 1, token.Length - open - 2);
                 }
                 object target;
-                if (typeName == "Transform" || typeName == "RectTransform")
+                if (typeName == "RectTransform")
                 {
                     target = go.transformField;
                 }
@@ -189,15 +187,6 @@ namespace UnityEngine
                         }
                     }
                 }
-                if (found.Count > 1)
-                {
-                    // Engine types win over same-named types elsewhere.
-                    List<Type> engine = found.FindAll(t => t.Namespace != null && t.Namespace.StartsWith("UnityEngine"));
-                    if (engine.Count == 1)
-                    {
-                        found = engine;
-                    }
-                }
                 if (found.Count > 0)
                 {
                     componentTypes[name] = found;
@@ -219,8 +208,8 @@ namespace UnityEngine
             PropertyInfo property = null;
             for (Type t = type; t != null && field == null; t = t.BaseType)
             {
-                FieldInfo f = t.GetField(a.member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null))
+                FieldInfo f = t.GetField(a.member, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null && f.GetCustomAttribute<SerializeField>() != null)
                 {
                     field = f;
                 }
@@ -266,48 +255,27 @@ namespace UnityEngine
             {
                 return bool.Parse(s);
             }
-            if (type.IsEnum)
-            {
-                return Enum.Parse(type, s);
-            }
             if (type.IsPrimitive)
             {
                 return System.Convert.ChangeType(double.Parse(s, c), type, c);
             }
-            if (type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color) || type == typeof(Quaternion))
+            if (type == typeof(Vector3))
             {
                 string[] parts = s.Split(';');
-                float[] f = new float[parts.Length];
-                for (int i = 0; i < parts.Length; i++)
-                {
-                    f[i] = float.Parse(parts[i], c);
-                }
-                if (type == typeof(Vector2))
-                {
-                    return new Vector2(f[0], f[1]);
-                }
-                if (type == typeof(Vector3))
-                {
-                    return new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0f);
-                }
-                if (type == typeof(Quaternion))
-                {
-                    return Quaternion.Euler(f[0], f[1], f[2]);
-                }
-                return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1f);
+                return new Vector3(float.Parse(parts[0], c), float.Parse(parts[1], c), float.Parse(parts[2], c));
             }
-            if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Material) || type == typeof(TextAsset))
+            if (type == typeof(Sprite))
             {
                 return Resources.Load(s, type);
             }
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (typeof(Component).IsAssignableFrom(type))
             {
-                GameObject go = FindByName(root, s) ?? Resources.Load<GameObject>(s);
+                GameObject go = FindByName(root, s);
                 if (go == null)
                 {
-                    throw new ArgumentException("no object or prefab named " + s);
+                    throw new ArgumentException("no object named " + s);
                 }
-                return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
+                return go.GetComponent(type);
             }
             throw new ArgumentException("unsupported field type " + type.Name);
         }

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Transform, RectTransform and the Space enum, part of the headless engine
 // stand-in. Local position, rotation (Quaternion) and scale are stored; world values follow the
 // parent chain. Euler angles come back normalised to 0..360.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,7 +11,7 @@ namespace UnityEngine
         Self = 1
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
@@ -84,11 +83,6 @@ namespace UnityEngine
                 t = next;
             }
             return t;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
 
         public bool IsChildOf(Transform parent)
@@ -226,16 +220,6 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 p = localPositionField + localRotationField * Vector3.Scale(localScaleField, point);
@@ -283,37 +267,11 @@ namespace UnityEngine
             }
         }
 
-        public void Rotate(Vector3 axis, float angle)
-        {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = localRotationField * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
         public void LookAt(Transform target)
         {
             if (target != null)
             {
                 LookAt(target.position, Vector3.up);
-            }
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            if (target != null)
-            {
-                LookAt(target.position, worldUp);
             }
         }
 

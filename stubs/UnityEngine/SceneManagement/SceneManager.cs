@@ -1,17 +1,9 @@
-// Stand-in for UnityEngine.SceneManagement (SceneManager, Scene, LoadSceneMode), part of the headless
+// Stand-in for UnityEngine.SceneManagement (SceneManager, Scene), part of the headless
 // engine stand-in. Scenes are not files: LoadScene(name) runs, at the end of the current frame, the
 // builder the host registered with Engine.RegisterScene, after destroying every root object not kept
 // by DontDestroyOnLoad.
-using UnityEngine.Events;
-
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
-    }
-
     public struct Scene
     {
         private readonly string sceneName;
@@ -26,8 +18,6 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
         public static void LoadScene(string sceneName)
         {
             if (!Engine.HasScene(sceneName))
@@ -41,26 +31,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene()
         {
             return new Scene(Engine.activeScene);
-        }
-
-        internal static void RaiseSceneLoaded(Scene scene)
-        {
-            UnityAction<Scene, LoadSceneMode> handler = sceneLoaded;
-            if (handler == null)
-            {
-                return;
-            }
-            foreach (UnityAction<Scene, LoadSceneMode> h in handler.GetInvocationList())
-            {
-                try
-                {
-                    h(scene, LoadSceneMode.Single);
-                }
-                catch (System.Exception e)
-                {
-                    Debug.ReportException(e);
-                }
-            }
         }
     }
 }
