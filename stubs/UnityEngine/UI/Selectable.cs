@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.Selectable, Button, Toggle, ToggleGroup and InputField, part of the headless engine
-// stand-in. Addition: Button.Click() plays a player's click.
+// Stand-in for UnityEngine.UI.Selectable, Button, Toggle, ToggleGroup and InputField, part of the
+// headless engine stand-in. Addition: Button.Click() plays a player's click.
 using System;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
