@@ -38,16 +38,18 @@ public class LevelTests
         Assert.Equal("30/160", game.Text("ProgerssText"));
         Assert.False(Clickable("RightRewardBtn"));
 
-        game.Do("click LeftBtn", "click RightRewardBtn", "wait 4");
+        game.Do("click LeftBtn", "click RightRewardBtn");
         Assert.Equal("140/140", game.Text("ProgerssText"));
         Assert.False(Clickable("RightRewardBtn"));
+        // Paging on before the delayed payouts still pays the ranks claimed.
+        game.Do("click LeftBtn", "wait 4");
         Assert.Equal(640, game.Save<GameData>("gameData").coin);
 
-        game.Do("click LeftBtn", "click ADBtn", "wait 4");
+        game.Do("click ADBtn", "wait 0.1", "click RightBtn", "wait 4");
         Assert.Equal(880, game.Save<GameData>("gameData").coin);
         Assert.Equal("880", game.Text("CoinText"));
 
-        game.Do("click LeftBtn");
+        game.Do("click LeftBtn", "click LeftBtn");
         Assert.Null(GameHost.Find<Button>("ADBtn", 1));
         game.Do("click LeftBtn");
         Assert.Equal("0/1000", game.Text("ProgerssText"));

@@ -18,6 +18,7 @@ public class MatchTests
         game.Do($"click {mode}", "wait 0.5");
         Assert.True(game.Host.IsOpen(WindowType.MatchWindow));
         Assert.StartsWith("匹配中", game.Text("MathchText"));
+        Assert.Equal(1, typeof(TodaySign).GetField("normal_" + mode).GetValue(game.Save<TodaySign>("SignReward")));
 
         Spawned(game);
         Assert.False(game.Host.IsOpen(WindowType.MatchWindow));

@@ -12,6 +12,7 @@ namespace Game.View
     public class LevelRewardWindow : BaseWindow
     {
         private PlayerLevel playerLevel;
+        private int iconAnimationId;
 
         public LevelRewardWindow()
         {
@@ -48,6 +49,8 @@ namespace Game.View
         protected override void OnDisable()
         {
             base.OnDisable();
+            // The window is destroyed on close, so the icon animation still pending is dropped.
+            MonoSingleton<ModuleManager>.Instance.timeManager.Remove(iconAnimationId);
         }
 
         // 当对象变为可用时或激活状态
@@ -246,7 +249,7 @@ namespace Game.View
 
             // The icon pop animation is delayed 1000 ms so it plays after the window's own open
             // animation.
-            MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(() =>
+            iconAnimationId = MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(() =>
             {
                 MonoSingleton<ModuleManager>.Instance.animationManager.OpenWindowAnimation(
                 TransformHelper.FindChildByName(transform, "LevelIcon"));

@@ -108,6 +108,8 @@ namespace Game.View
                                 //升级奖励翻倍 
                                 MonoSingleton<ModuleManager>.Instance.audioManger.PlayCoin_increaingAudio();
                                 int n = 40;
+                                // The delayed payout credits this rank even if the player pages on.
+                                PlayerLevel claimedLevel = playerLevel;
                                 // A non-zero RewardCoin means a coin reward, and otherwise
                                 // diamonds are paid. The doubled amount is spread over 40 icons,
                                 // for example 50 * 2 / 40 = 2.5 per icon.
@@ -124,7 +126,7 @@ namespace Game.View
                                     // once, 3000 ms later. This window stays open afterward.
                                     MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(() =>
                                     {
-                                        StaticConstVariable.gameData.coin += playerLevel.RewardCoin * 2;
+                                        StaticConstVariable.gameData.coin += claimedLevel.RewardCoin * 2;
                                         MonoSingleton<ModuleManager>.Instance.gameDataMgr.Write(true);
                                     }), 3000);
                                 }
@@ -138,7 +140,7 @@ namespace Game.View
                                     }, n, CoinOrDiamond.Diamond);
                                     MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(() =>
                                     {
-                                        StaticConstVariable.gameData.diamond += playerLevel.RewardDiamond * 2;
+                                        StaticConstVariable.gameData.diamond += claimedLevel.RewardDiamond * 2;
                                         MonoSingleton<ModuleManager>.Instance.gameDataMgr.Write(true);
                                     }), 3000);
                                 }
@@ -155,6 +157,8 @@ namespace Game.View
                         {
                             MonoSingleton<ModuleManager>.Instance.audioManger.PlayCoin_increaingAudio();
                             int n = 25;
+                            // The delayed payout credits this rank even if the player pages on.
+                            PlayerLevel claimedLevel = playerLevel;
                             if (playerLevel.RewardCoin != 0)
                             {
                                 // The cast to float keeps the per-icon share fractional. For
@@ -168,7 +172,7 @@ namespace Game.View
                                  }, n, CoinOrDiamond.Coin);
                                 MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(() =>
                                 {
-                                    StaticConstVariable.gameData.coin += playerLevel.RewardCoin;
+                                    StaticConstVariable.gameData.coin += claimedLevel.RewardCoin;
                                     MonoSingleton<ModuleManager>.Instance.gameDataMgr.Write(true);
                                 }), 3000);
                             }
@@ -182,7 +186,7 @@ namespace Game.View
                                 }, n, CoinOrDiamond.Diamond);
                                 MonoSingleton<ModuleManager>.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(() =>
                                 {
-                                    StaticConstVariable.gameData.diamond += playerLevel.RewardDiamond;
+                                    StaticConstVariable.gameData.diamond += claimedLevel.RewardDiamond;
                                     MonoSingleton<ModuleManager>.Instance.gameDataMgr.Write(true);
                                 }), 3000);
                             }

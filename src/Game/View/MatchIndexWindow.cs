@@ -147,6 +147,7 @@ namespace Game.View
                             MonoSingleton<ModuleManager>.Instance.windowManager.OpenWindow(WindowType.MatchWindow);
 
                             StaticConstVariable.todaySign.normal_5v5_tuanzhan++;
+                            MonoSingleton<ModuleManager>.Instance.signRewardManager.Write();
                             System.Collections.Generic.Dictionary<string, string> pairs =
                                 new System.Collections.Generic.Dictionary<string, string>();
                             pairs.Add("mode", name);

@@ -28,6 +28,9 @@ namespace Game.View
         public override void Update(float deltaTime)
         {
             base.Update(deltaTime);
+            // Releasing the button resets the hold timer wherever the release happens.
+            if (Input.GetMouseButtonUp(0))
+                time = 0;
             // Drags that start below this fraction of the screen height are ignored, so taps on
             // the lower shop UI never spin the model.
             if (Input.mousePosition.y < Screen.height * 0.5963542f) return;
@@ -36,15 +39,13 @@ namespace Game.View
             mouseX = Input.GetAxis("Mouse X");
             
             // A press must be held for 0.2 seconds before rotation starts, so a quick tap on a
-            // model does not nudge it; releasing the button resets the timer.
+            // model does not nudge it.
             if (Input.GetMouseButton(0))
             {
                 time += Time.deltaTime;
                 if (time >= 0.2f)
                     modelPos.transform.Rotate(Vector3.up * Time.deltaTime * speed * -mouseX);
             }
-            if (Input.GetMouseButtonUp(0))
-                time = 0;
         }
 
 
