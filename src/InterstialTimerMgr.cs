@@ -20,7 +20,8 @@ public class InterstialTimerMgr : MonoSingleton<InterstialTimerMgr>
     public void ResetTimer()
     {
         timeToShowInterstitialAd = false;
-        // Invoke counts adtime in seconds.
+        // A pending start from an earlier reset is dropped. Invoke counts adtime in seconds.
+        CancelInvoke("StartTimer");
         Invoke("StartTimer", adtime);
     }
 

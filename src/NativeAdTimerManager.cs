@@ -19,6 +19,8 @@ public class NativeAdTimerManager : MonoSingleton<NativeAdTimerManager>
     public void ResetTimer()
     {
         timeToShowNative = false;
+        // A pending start from an earlier reset is dropped, so the 60 s count from this one.
+        CancelInvoke("StartTimer");
         Invoke("StartTimer", adtime);
     }
 

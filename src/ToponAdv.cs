@@ -310,6 +310,12 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
 
         public void onInterstitialAdFailedToShow(string placementId)
         {
+            // Turns splash back on, as onInterstitialAdClose does, and reports the failed show.
+            ModuleManager.Instance.eventManager.AddEvent(() =>
+            {
+                ModuleManager.Instance.splashTimerMgr.SetisTimeToShowSplashTrue();
+                ModuleManager.Instance.adEvent.Dispatch(AdEventId.InterstitalFail);
+            });
             Print.Log("Developer callback onInterstitialAdFailedToShow :" + placementId);
         }
     }
@@ -358,8 +364,9 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
 
 
 
-        // Splash is suppressed before showing and only turned back on in onInterstitialAdClose.
-        // When no ad is ready, InterstitalFail is dispatched at once and no reload starts here.
+        // Splash is suppressed before showing and turned back on in onInterstitialAdClose, or in
+        // onInterstitialAdFailedToShow. When no ad is ready, InterstitalFail is dispatched at once
+        // and no reload starts here.
         if (ATInterstitialAd.Instance.hasInterstitialAdReady(interstitalId))
         {
             ModuleManager.Instance.splashTimerMgr.SetisTimeToShowSplash(false);
@@ -405,7 +412,8 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
             return;
         }
 
-        // Splash is suppressed while the video plays. It is turned back on only in onReward.
+        // Splash is suppressed while the video plays. It is turned back on in onReward, or when the
+        // video closes unrewarded or fails to play.
         if (ATRewardedVideo.Instance.hasAdReady(rewardVideoId))
         {
             ModuleManager.Instance.splashTimerMgr.SetisTimeToShowSplash(false);
@@ -461,12 +469,17 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
         public void onRewardedVideoAdPlayFail(string placementId, string code, string message)
         {
             Print.Log("Developer onRewardedVideoAdPlayFail------code:" + code + "---message:" + message);
+            NoReward();
         }
 
         public void onRewardedVideoAdPlayClosed(string placementId, bool isReward, ATCallbackInfo callbackInfo)
         {
             Print.Log("奖励视频关闭");
             Print.Log("Developer onRewardedVideoAdPlayClosed------isReward:" + isReward + "->" + AnyThinkAds.ThirdParty.LitJson.JsonMapper.ToJson(callbackInfo.toDictionary()));
+            if (!isReward)
+            {
+                NoReward();
+            }
         }
 
         public void onRewardedVideoAdPlayClicked(string placementId, ATCallbackInfo callbackInfo)
@@ -487,6 +500,20 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
                 ModuleManager.Instance.splashTimerMgr.SetisTimeToShowSplashTrue();
             });
             Print.Log("Developer onReward------->" + AnyThinkAds.ThirdParty.LitJson.JsonMapper.ToJson(callbackInfo.toDictionary()));
+        }
+
+        /// <summary>
+        /// A video closed before its reward, or one that failed to play: the caller gets
+        /// RewardFail, the next video is loaded and splash is turned back on.
+        /// </summary>
+        private void NoReward()
+        {
+            ModuleManager.Instance.eventManager.AddEvent(() =>
+            {
+                ModuleManager.Instance.adEvent.Dispatch(AdEventId.RewardFail);
+                ModuleManager.Instance.toponAdv.LoadVideo();
+                ModuleManager.Instance.splashTimerMgr.SetisTimeToShowSplashTrue();
+            });
         }
     }
 

@@ -158,10 +158,21 @@ public class HomeTests
             ATSDKAPI.noFill = false;
             game.Do("wait 1.5", "click AddCoinBtn", "wait 0.1", "click AddCoinBtn", "wait 0.1");
             Assert.True(game.Host.IsOpen(WindowType.RewardWindow));
+
+            // A video closed before its reward pays nothing and says so; the next one is loaded.
+            game.Do("click RightBtn", "wait 4");
+            ATSDKAPI.notWatched = true;
+            game.Do("click AddCoinBtn", "wait 0.1");
+            ATSDKAPI.notWatched = false;
+            Assert.False(game.Host.IsOpen(WindowType.RewardWindow));
+            Assert.Equal("暂无广告", game.Text("ContentText"));
+            game.Do("wait 1.5", "click AddCoinBtn", "wait 0.1");
+            Assert.True(game.Host.IsOpen(WindowType.RewardWindow));
         }
         finally
         {
             ATSDKAPI.noFill = false;
+            ATSDKAPI.notWatched = false;
         }
     }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using AnyThinkAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -248,6 +249,30 @@ public class MatchEndTests
         Assert.True(game.Logged("onInterstitialAdClose"));
         Assert.Equal(1, game.Save<TodaySign>("SignReward").wathcInterstitial);
         Assert.False(game.Logged("native"));
+    }
+
+    /// <summary>
+    /// A ready interstitial that fails to show after a match without a video is reported as failed,
+    /// and a new one is loaded.
+    /// </summary>
+    [Fact]
+    public void InterstitialThatFailsToShowLoadsANewOne()
+    {
+        using var game = InMatch("5v5_tuanzhan");
+        Chests(game);
+        OpenFree(game);
+        ATSDKAPI.notWatched = true;
+        try
+        {
+            game.Do("click NoNeedBtn", "wait 1");
+        }
+        finally
+        {
+            ATSDKAPI.notWatched = false;
+        }
+        Assert.True(game.Logged("onInterstitialAdFailedToShow"));
+        Assert.False(game.Logged("show.ad.interstitial"));
+        Assert.True(ATInterstitialAd.Instance.hasInterstitialAdReady(ToponAdv.interstitalId));
     }
 
     /// <summary>

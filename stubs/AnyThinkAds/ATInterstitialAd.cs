@@ -60,7 +60,8 @@ namespace AnyThinkAds.Api
             return placements.Status(placementId);
         }
 
-        // A ready ad is used up and plays through: show, then close.
+        // A ready ad is used up and plays through: show, then close (or, when notWatched, fails to
+        // show).
         public void showInterstitialAd(string placementId)
         {
             bool wasReady = placements.Consume(placementId);
@@ -68,7 +69,7 @@ namespace AnyThinkAds.Api
             {
                 return;
             }
-            if (!wasReady)
+            if (!wasReady || ATSDKAPI.notWatched)
             {
                 listener.onInterstitialAdFailedToShow(placementId);
                 return;

@@ -59,7 +59,8 @@ namespace AnyThinkAds.Api
             return placements.Status(placementId);
         }
 
-        // A ready ad is used up and watched to the end: play start, reward, play end, close.
+        // A ready ad is used up and watched to the end: play start, reward, play end, close (or, when
+        // notWatched, play start and close).
         public void showAd(string placementId)
         {
             bool wasReady = placements.Consume(placementId);
@@ -74,6 +75,11 @@ namespace AnyThinkAds.Api
             }
             ATCallbackInfo info = new ATCallbackInfo(placementId, "RewardedVideo");
             listener.onRewardedVideoAdPlayStart(placementId, info);
+            if (ATSDKAPI.notWatched)
+            {
+                listener.onRewardedVideoAdPlayClosed(placementId, false, info);
+                return;
+            }
             listener.onReward(placementId, info);
             listener.onRewardedVideoAdPlayEnd(placementId, info);
             listener.onRewardedVideoAdPlayClosed(placementId, true, info);

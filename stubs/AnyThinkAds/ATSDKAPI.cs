@@ -26,6 +26,10 @@ namespace AnyThinkAds.Api
         // and leaves the placement not ready.
         public static bool noFill;
 
+        // Stand-in addition, for tests only: when true a ready ad is used up but not watched: a
+        // rewarded video is closed before its reward, an interstitial fails to show.
+        public static bool notWatched;
+
         private static int gdprLevel = UNKNOWN;
 
         public static void initCustomMap(Dictionary<string, string> customMap)

@@ -47,6 +47,11 @@ namespace UnityEngine
             Engine.CancelInvoke(this, null);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.CancelInvoke(this, methodName);
+        }
+
         // Runs at once until the first yield; the rest follows the frames.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
