@@ -77,7 +77,13 @@ public class ItemDoubleKillCtrl : MonoBehaviour
         {
             // With factor deltaTime * 0.01 the colour moves only about 0.017% a frame at 60 fps.
             Flg.color = Color.Lerp(Flg.color, targetColor, Time.deltaTime * 0.01f);
+            // Fades toward half alpha while nearly opaque, and back to the original colour once
+            // faded.
             if (Flg.color.a > 0.9f)
+            {
+                targetColor = new Color(oldColr.r, oldColr.g, oldColr.b, 0.5f);
+            }
+            else if (Flg.color.a < 0.6f)
             {
                 targetColor = oldColr;
             }

@@ -46,8 +46,8 @@ public class MainScene : SingletonMono<MainScene>
         friendPos = GameObject.FindGameObjectsWithTag("Pos2");
         enemyPos = GameObject.FindGameObjectsWithTag("Pos1");
         // Both the rank and chase timers start after the spawn coroutine is launched; their 6–7
-        // second delays give it time to fill playerBaseList, player and crownCtrl, which RankSort
-        // reads without null checks.
+        // second delays give it time to fill playerBaseList and player. RankSort leaves the crown
+        // alone until the spawn has made crownCtrl.
         StartCoroutine(CetateGameObject());
         switch (StaticConstVariable.gameMode)
         {
@@ -302,15 +302,15 @@ public class MainScene : SingletonMono<MainScene>
     }
 
     /// <summary>
-    /// Orders playerBaseList by kills, most first; GetRankLevel depends on this order. The comparer
-    /// never returns 0, so List.Sort may throw on inconsistent results, and the exception is
-    /// swallowed. The finally block still refreshes the UI and crown even when sorting fails.
+    /// Orders playerBaseList by kills, most first; GetRankLevel depends on this order. Should the
+    /// sort throw, the exception is swallowed, and the finally block still refreshes the UI and
+    /// crown.
     /// </summary>
     public void RankSort()
     {
         try
         {
-            playerBaseList.Sort((a, b) => { return a.playerData.killEnemyCount >= b.playerData.killEnemyCount ? -1 : 1; });
+            playerBaseList.Sort((a, b) => { return b.playerData.killEnemyCount.CompareTo(a.playerData.killEnemyCount); });
         }
         catch (System.Exception)
         {
@@ -325,7 +325,7 @@ public class MainScene : SingletonMono<MainScene>
             gameWindow.UpdateText(player);
             // The crown moves only when the leader is alive; otherwise it stays on its last
             // target.
-            if (playerBaseList[0].transform.gameObject.activeSelf)
+            if (crownCtrl != null && playerBaseList[0].transform.gameObject.activeSelf)
             {
                 crownCtrl.SetTarget(playerBaseList[0].transform);
                 crownCtrl.gameObject.SetActive(true);

@@ -12,7 +12,8 @@ public class PlayerLevelManager : MonoSingleton<PlayerLevelManager>
 
     /// <summary>
     /// Returns true on a level up. Overflow carries over, so with need 100, progress 90 and exp 30
-    /// the result is level+1 and progress 20. Only one level is gained per call.
+    /// the result is level+1 and progress 20. Only one level is gained per call; at the top level
+    /// 35 the bar stays full instead.
     /// </summary>
     public bool AddLevel(int exp)
     {
@@ -23,9 +24,11 @@ public class PlayerLevelManager : MonoSingleton<PlayerLevelManager>
             //更新等级
             StaticConstVariable.gameData.playerLevel++;
             // Level is capped at 35, and GetCurrentPlayerLevel needs at least 35 config entries.
-            if (StaticConstVariable.gameData.playerLevel >= 35)
+            if (StaticConstVariable.gameData.playerLevel > 35)
             {
                 StaticConstVariable.gameData.playerLevel = 35;
+                StaticConstVariable.gameData.currentLevelProgress = currentLevelNeedExp;
+                return false;
             }
             return true;
         }

@@ -31,6 +31,7 @@ public class PlayerWild : EntityFSM
         fsm.playerBase.myCollider.enabled = false;
         targetPos = new Vector3(10, 0 ,40);
         time = 0;
+        isCameraAddSpeed = false;
         // Speed equals the distance. Forward travel stops at 0.8 s, so a 20-unit gap covers about
         // 16 units.
         moveSpeed = Vector3.Distance(transform.position, targetPos);

@@ -387,7 +387,7 @@ public class RankWindow : BaseWindow
                 txtName.color = friendColor;
             }else
             {
-                var enemyColor = new Color(277/255f,131/255f,37/255f,255/255f);
+                var enemyColor = new Color(227/255f,131/255f,37/255f,255/255f);
                 txtRank.color = enemyColor;
                 txtName.color = enemyColor;
                 txtName.color = enemyColor;

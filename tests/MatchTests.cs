@@ -145,6 +145,7 @@ public class MatchTests
         Assert.Equal(second.playerData.playerName, game.Text("BeKillNameText"));
 
         game.Do("wait 2");
+        Assert.True(GameHost.Find<Image>("Flg", 1).color.a < 0.995f);
         Assert.Equal("2", game.Text("KillText"));
         Assert.Equal("2", game.Text("HookText"));
         Assert.Equal("1", game.Text("RankText"));
