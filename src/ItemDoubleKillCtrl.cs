@@ -73,6 +73,7 @@ public class ItemDoubleKillCtrl : MonoBehaviour
         Image Flg = TransformHelper.FindChildByName(transform, "Flg").GetComponent<Image>();
         Color oldColr = Flg.color;
         Color targetColor = new Color(oldColr.r, oldColr.g, oldColr.b, 0.5f);
+        Color fadedColor = targetColor;
         while (true)
         {
             // With factor deltaTime * 0.01 the colour moves only about 0.017% a frame at 60 fps.
@@ -81,7 +82,7 @@ public class ItemDoubleKillCtrl : MonoBehaviour
             // faded.
             if (Flg.color.a > 0.9f)
             {
-                targetColor = new Color(oldColr.r, oldColr.g, oldColr.b, 0.5f);
+                targetColor = fadedColor;
             }
             else if (Flg.color.a < 0.6f)
             {
