@@ -28,11 +28,11 @@ public class PlayerNameMgr : MonoSingleton<PlayerNameMgr>
         // The first draw starts at 1; retries start at 0 but 0 is already taken after
         // AddPlayerName. This loops forever if every index is already used.
         int i = Random.Range(1, playerNames.Count);
-        while (list.Contains((int)i))
+        while (list.Contains(i))
         {
             i = Random.Range(0, playerNames.Count);
         }
-        list.Add((int)i);
+        list.Add(i);
 
         // At level 1 the chance is 0.915; it drops by 0.035 per level and stops at 0.1, from level
         // 25 upward.

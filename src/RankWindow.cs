@@ -358,7 +358,7 @@ public class RankWindow : BaseWindow
         // order of playerBaseList is the rank shown.
         for (int i = 0; i < MainScene.Instance.playerBaseList.Count; i++)
         {
-            GameObject go = GameObject.Instantiate(item) as GameObject;
+            GameObject go = GameObject.Instantiate(item);
             go.transform.SetParent(itemContent);
             go.SetActive(true);
             PlayerBase playerBase = MainScene.Instance.playerBaseList[i];

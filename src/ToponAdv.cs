@@ -108,7 +108,7 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
         Print.Log("Developer DataConsent: " + ATSDKAPI.getGDPRLevel());
         Print.Log("Developer isEUTrafic: " + ATSDKAPI.isEUTraffic().ToString());
         ATSDKAPI.getUserLocation(new GetLocationListener());
-        ATSDKAPI.initSDK(appId, appKey, (ATSDKInitListener)new InitListener());
+        ATSDKAPI.initSDK(appId, appKey, new InitListener());
     }
 
     public void showGDPRAuth()
@@ -533,7 +533,7 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
         Dictionary<string, object> localExtra = new Dictionary<string, object>();
         // The native ad asks for a size of screen height by two thirds of it. For example, a
         // height of 1920 gives 1920 x 1280.
-        ATSize size = new ATSize((int)(Screen.height), (int)(Screen.height * 2.0f / 3.0f));
+        ATSize size = new ATSize(Screen.height, (int)(Screen.height * 2.0f / 3.0f));
         localExtra.Add(ATNativeAdLoadingExtra.kATNativeAdLoadingExtraNativeAdSizeStruct, size);
         ATNativeAd.Instance.loadNativeAd(mPlacementId_native_all, localExtra);
     }

@@ -36,7 +36,7 @@ namespace Game.View
             for (int i = 0; i < items.Count; i++)
             {
                 StoreItem item = items[i];
-                GameObject go = GameObject.Instantiate(Prefab) as GameObject;
+                GameObject go = GameObject.Instantiate(Prefab);
                 // False keeps the clone's layout values relative to the scroll content.
                 go.transform.SetParent(contentTransform, false);
                 go.gameObject.SetActive(true);
@@ -109,7 +109,7 @@ namespace Game.View
             GameObject.Destroy(ModelPos.transform.GetChild(0).gameObject);
 
             //换上新模型
-            GameObject WeaponModel = GameObject.Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.LoadWeapon("Weapon" + id)) as GameObject;
+            GameObject WeaponModel = GameObject.Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.LoadWeapon("Weapon" + id));
             WeaponModel.transform.SetParent(ModelPos);
             WeaponModel.transform.localEulerAngles = Vector3.zero;
             WeaponModel.transform.localPosition = new Vector3(0, 1.5f, 0);
