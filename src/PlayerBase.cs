@@ -309,10 +309,9 @@ public class PlayerBase : MonoBehaviour
             
         }
         // The streak is read after the killer's AddDoubleKill, so it already counts this kill.
-        int killCount = enemy.playerData.doubleKill;
         if (enemy.playerData.doubleKill >= 1)
         {
-            SingletonMono<DoubleKillManager>.Instance.Enqueue(new DoubleKillModel() { left = enemy, right = this, helps = helps, doubleKill = killCount });
+            SingletonMono<DoubleKillManager>.Instance.Enqueue(new DoubleKillModel() { left = enemy, right = this, helps = helps, doubleKill = enemy.playerData.doubleKill });
         }
         attackPlayers.Clear();
         GameWindow gameWindow = (GameWindow)ModuleManager.Instance.windowManager.GetWindow(WindowType.GameWindow);

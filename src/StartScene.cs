@@ -37,7 +37,7 @@ public class StartScene : SingletonMono<StartScene>
             {
                 MonoSingleton<ModuleManager>.Instance.windowManager.OpenWindow(WindowType.LevelRewardWindow);
             }
-            var store = Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.Load3DGameObject("StoreScene"));
+            Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.Load3DGameObject("StoreScene"));
         }), 100);
 
         // Pushes game data to the UI right away and then every 10 seconds.

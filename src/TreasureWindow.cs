@@ -261,12 +261,11 @@ public class TreasureWindow : BaseWindow
             // Coins are 50 to 99, since the upper bound is excluded.
             rewardCount = UnityEngine.Random.Range(50, 100);
             const int updateCount = 10;
-            int rewardCount2 = rewardCount;
             // The animated counter is split into 10 steps. For example, 75 coins gives 7.5 per
             // step. The stored total is updated at once, and the animation only moves the display.
-            float meiyige = rewardCount2 * 1f / updateCount;
-            Print.Log("rewardCount  coin" + rewardCount2);
-            StaticConstVariable.gameData.coin += rewardCount2;
+            float meiyige = rewardCount * 1f / updateCount;
+            Print.Log("rewardCount  coin" + rewardCount);
+            StaticConstVariable.gameData.coin += rewardCount;
             ModuleManager.Instance.gameDataMgr.Write(false);
             GameDataWindow gameDataWindow = ModuleManager.Instance.windowManager.gameDataWindow;
             SingletonMono<CoinCollectMgr>.Instance.PlayAnimation(button.transform, gameDataWindow.Coin, () =>
@@ -284,10 +283,9 @@ public class TreasureWindow : BaseWindow
             // Diamonds are 12 to 30. For example, 20 diamonds over 10 steps gives 2 per step.
             rewardCount = UnityEngine.Random.Range(12, 31);
             const int updateCount = 10;
-            int rewardCount2 = rewardCount;
-            float meiyige = rewardCount2 * 1f / updateCount;
-            Print.Log("rewardCount  diamond" + rewardCount2);
-            StaticConstVariable.gameData.diamond += rewardCount2;
+            float meiyige = rewardCount * 1f / updateCount;
+            Print.Log("rewardCount  diamond" + rewardCount);
+            StaticConstVariable.gameData.diamond += rewardCount;
             ModuleManager.Instance.gameDataMgr.Write(false);
             GameDataWindow gameDataWindow = ModuleManager.Instance.windowManager.gameDataWindow;
             SingletonMono<CoinCollectMgr>.Instance.PlayAnimation(button.transform, gameDataWindow.Diamond, () =>

@@ -66,8 +66,7 @@ namespace UnityEngine
 
         internal override Object CloneAsset()
         {
-            Material copy = new Material(this);
-            return copy;
+            return new Material(this);
         }
     }
 }

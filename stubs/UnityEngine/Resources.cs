@@ -23,9 +23,8 @@ namespace UnityEngine
             return Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path, Type systemTypeInstance)
+        public static Object Load(string path, Type type)
         {
-            Type type = systemTypeInstance;
             if (type == typeof(Object))
             {
                 return Load(path, typeof(GameObject)) ?? Load(path, typeof(TextAsset));
