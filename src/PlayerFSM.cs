@@ -52,7 +52,7 @@ public class PlayerFSM : MonoBehaviour
             playerState[FSMState.Idle] = new PlayerIdle(transform, this);
             playerState[FSMState.Move] = new PlayerMove(transform, this);
             playerState[FSMState.Catch] = new AICatch(transform, this); //角色与玩家共用
-            playerState[FSMState.Dead] = new AIDie(transform, this); ;
+            playerState[FSMState.Dead] = new AIDie(transform, this);
             playerState[FSMState.Relive] = new PlayerRelive(transform, this);
             playerState[FSMState.Wild] = new PlayerWild(transform, this);
         }

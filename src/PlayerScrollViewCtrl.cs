@@ -16,7 +16,7 @@ public class PlayerScrollViewCtrl : SingletonMono<PlayerScrollViewCtrl>
     /// </summary>
     private void OnEnable()
     {
-        ModelPos=ModelPos = SingletonMono<StoreScene>.Instance.ModelPos;
+        ModelPos = SingletonMono<StoreScene>.Instance.ModelPos;
         playerSkinMgr = ModuleManager.Instance.playerSkinMgr;
         // Characters use the same 180 degree turn as hooks.
         ModelPos.localEulerAngles = new Vector3(0, 180, 0);

@@ -384,12 +384,10 @@ public class RankWindow : BaseWindow
                 var friendColor = new Color(0,255/255f, 0.917f,255f/255f);
                 txtRank.color = friendColor;
                 txtName.color = friendColor;
-                txtName.color = friendColor;
             }else
             {
                 var enemyColor = new Color(227/255f,131/255f,37/255f,255/255f);
                 txtRank.color = enemyColor;
-                txtName.color = enemyColor;
                 txtName.color = enemyColor;
             }
 
@@ -437,11 +435,9 @@ public class RankWindow : BaseWindow
         {
             transform.FindChildByName("RewardImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite("Common","Coin");
             transform.FindChildByName("BeGetRewardCount").GetComponent<Text>().text = playerLevel.RewardCoin.ToString();
-            transform.FindChildByName("BeGetRewardCount").GetComponent<Text>().text = playerLevel.RewardCoin.ToString();
         }else
         {
             transform.FindChildByName("RewardImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite("Common","Diamond");
-            transform.FindChildByName("BeGetRewardCount").GetComponent<Text>().text = playerLevel.RewardDiamond.ToString();
             transform.FindChildByName("BeGetRewardCount").GetComponent<Text>().text = playerLevel.RewardDiamond.ToString();
         }
 

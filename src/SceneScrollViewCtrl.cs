@@ -15,7 +15,7 @@ public class SceneScrollViewCtrl : SingletonMono<SceneScrollViewCtrl>
     /// </summary>
     private void OnEnable()
     {
-        ModelPos = ModelPos = SingletonMono<StoreScene>.Instance.ModelPos;
+        ModelPos = SingletonMono<StoreScene>.Instance.ModelPos;
         sceneSkinMgr = ModuleManager.Instance.sceneSkinMgr;
         // Maps need no 180 degree turn; this undoes the rotation left by the hook or character
         // tab.
