@@ -54,7 +54,7 @@ public class AICtrl : PlayerBase
     private void Attack()
     {
 
-        if(playerData.teamId==1)
+        if(playerData.teamId==StaticConstVariable.enemyTeamId)
         {
             // Team 1 aims backward within ±20 degrees of 180, and the other team forward within
             // ±20 of 0, each toward the opposing side. The integer range leaves out the top value.

@@ -156,7 +156,7 @@ public class MainScene : SingletonMono<MainScene>
                     aiObj.tag = "Friend";
                     PlayerCtrl hook = aiObj.AddComponent<PlayerCtrl>();
                     PlayerName pName = MonoSingleton<PlayerNameMgr>.Instance.GetPlayerName();
-                    hook.Init(2, i, pName, MonoSingleton<ModuleManager>.Instance.hookSkinMgr.GetUsingSkin(), Random.Range(0, 10));
+                    hook.Init(StaticConstVariable.friendTeamId, i, pName, MonoSingleton<ModuleManager>.Instance.hookSkinMgr.GetUsingSkin(), Random.Range(0, 10));
                     SingletonMono<CameraMove>.Instance.SetTarget(aiObj.transform);
                     Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.Load3DGameObject("playerCircle")).transform.SetParent(aiObj.transform,false);
                     aiObj.name = "Player" + i;
@@ -170,7 +170,7 @@ public class MainScene : SingletonMono<MainScene>
                     AICtrl hook = aiObj.AddComponent<AICtrl>();
                     PlayerName pName = MonoSingleton<PlayerNameMgr>.Instance.GetPlayerName();
                     // The AI level is looked up by i - 1, because index 0 is the human player.
-                    hook.Init(2, i, pName, Random.Range(0, StaticConstVariable.hookSkins.Count), MonoSingleton<ModuleManager>.Instance.aIBehaviourMgr.GetAILevel(i - 1));
+                    hook.Init(StaticConstVariable.friendTeamId, i, pName, Random.Range(0, StaticConstVariable.hookSkins.Count), MonoSingleton<ModuleManager>.Instance.aIBehaviourMgr.GetAILevel(i - 1));
                     aiObj.name = "Friend" + i;
                     fiendList.Add(aiObj.GetComponent<PlayerBase>());
                     knife = GameObject.Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.LoadWeapon("Weapon" + Random.Range(0, StaticConstVariable.weaponSkins.Count)));
@@ -205,7 +205,7 @@ public class MainScene : SingletonMono<MainScene>
                 aiObj.name = "Enemy" + i;
                 AICtrl hook = aiObj.AddComponent<AICtrl>();
                 PlayerName pName = MonoSingleton<PlayerNameMgr>.Instance.GetPlayerName();
-                hook.Init(1, i, pName, Random.Range(0, StaticConstVariable.hookSkins.Count), MonoSingleton<ModuleManager>.Instance.aIBehaviourMgr.GetAILevel(i - 1));
+                hook.Init(StaticConstVariable.enemyTeamId, i, pName, Random.Range(0, StaticConstVariable.hookSkins.Count), MonoSingleton<ModuleManager>.Instance.aIBehaviourMgr.GetAILevel(i - 1));
                 knife = GameObject.Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.LoadWeapon("Weapon" + Random.Range(0, StaticConstVariable.weaponSkins.Count)));
                 knife.AddComponent<WeaponCtrl>().Init(aiObj.transform);
                 knife.name = "Enemy" + i;
@@ -288,12 +288,12 @@ public class MainScene : SingletonMono<MainScene>
         if (playerIdToPlayer[playerId].gameObject.tag == "Enemy")
         {
             playerIdToPlayer[playerId].gameObject.transform.position = enemyPos[UnityEngine.Random.Range(0, enemyPos.Length)].transform.position;
-            a.playerData.teamId = 1;
+            a.playerData.teamId = StaticConstVariable.enemyTeamId;
         }
         else
         {
             playerIdToPlayer[playerId].gameObject.transform.position = friendPos[UnityEngine.Random.Range(0, friendPos.Length)].transform.position;
-            a.playerData.teamId = 2;
+            a.playerData.teamId = StaticConstVariable.friendTeamId;
         }
         playerIdToPlayer[playerId].gameObject.SetActive(true);
         playerIdToKnife[playerId].gameObject.SetActive(true);

@@ -114,7 +114,7 @@ public class PlayerBase : MonoBehaviour
         playerData.picId = playerName.Id;
         playerData.hookId = hookId;
         GameObject hp;
-        if (teamId == 1)
+        if (teamId == StaticConstVariable.enemyTeamId)
         {
             hp = Instantiate(ModuleManager.Instance.resManager.LoadUIPlayerHP("EnemyHp"));
         }
@@ -260,7 +260,7 @@ public class PlayerBase : MonoBehaviour
         // released on the other team's side is marked stranded and becomes a chase target there.
         if (transform.position.z > 11)
         {
-            playerData.teamId = 1;
+            playerData.teamId = StaticConstVariable.enemyTeamId;
             if (transform.tag == "Friend")
             {
                 SingletonMono<MainScene>.Instance.AddEmemyChaseTarget(this);
@@ -269,7 +269,7 @@ public class PlayerBase : MonoBehaviour
         }
         else
         {
-            playerData.teamId = 2;
+            playerData.teamId = StaticConstVariable.friendTeamId;
             if (transform.tag == "Enemy")
             {
                 SingletonMono<MainScene>.Instance.AddFriendChaseTarget(this);

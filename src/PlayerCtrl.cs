@@ -22,9 +22,8 @@ public class PlayerCtrl : PlayerBase
         var hookAim = Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.Load3DGameObject("HookAim"), transform.position, Quaternion.identity);
         hookAim.AddComponent<HookLookAtCtrl>().Init(transform);
         playerFSM.Init(this, false);
-        // Team 2 matches friendTeamId in StaticConstVariable; PlayerData defaults to 1, the enemy
-        // team.
-        playerData.teamId = 2;
+        // PlayerData defaults to the enemy team.
+        playerData.teamId = StaticConstVariable.friendTeamId;
         GameWindow = (GameWindow)MonoSingleton<ModuleManager>.Instance.windowManager.GetWindow(WindowType.GameWindow);
     }
 

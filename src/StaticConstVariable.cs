@@ -12,7 +12,7 @@ public class StaticConstVariable
     public const string ModelCamera = "ModelCamera";
     public const string StoreScene = "StoreScene";
     /// <summary>
-    /// Matches the PlayerData default teamId; PlayerCtrl sets the player to 2.
+    /// Matches the PlayerData default teamId; PlayerCtrl sets the player to friendTeamId.
     /// </summary>
     public const int enemyTeamId = 1;
     public const int friendTeamId = 2;
