@@ -12,9 +12,9 @@ public class SplashTimerMgr : MonoSingleton<SplashTimerMgr>
     }
 
     /// <summary>
-    /// Despite its name, this blocks the splash for 2 s and then allows it again.
+    /// Blocks the splash for 2 s and then allows it again.
     /// </summary>
-    public void SetisTimeToShowSplashTrue()
+    public void BlockSplashForTwoSeconds()
     {
         isTimeToShowSplash = false;
         Invoke("SetisTimeToShowSplashTrue1", 2f);

@@ -269,7 +269,7 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
             // showInterstitialAd turned it off.
             ModuleManager.Instance.eventManager.AddEvent(() =>
             {
-                ModuleManager.Instance.splashTimerMgr.SetisTimeToShowSplashTrue();
+                ModuleManager.Instance.splashTimerMgr.BlockSplashForTwoSeconds();
                 ModuleManager.Instance.adEvent.Dispatch(AdEventId.InterstialSuccess);
             });
 
@@ -313,7 +313,7 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
             // Turns splash back on, as onInterstitialAdClose does, and reports the failed show.
             ModuleManager.Instance.eventManager.AddEvent(() =>
             {
-                ModuleManager.Instance.splashTimerMgr.SetisTimeToShowSplashTrue();
+                ModuleManager.Instance.splashTimerMgr.BlockSplashForTwoSeconds();
                 ModuleManager.Instance.adEvent.Dispatch(AdEventId.InterstitalFail);
             });
             Print.Log("Developer callback onInterstitialAdFailedToShow :" + placementId);
@@ -497,7 +497,7 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
             {
                 ModuleManager.Instance.adEvent.Dispatch(AdEventId.RewardSucccess);
                 ModuleManager.Instance.toponAdv.LoadVideo();
-                ModuleManager.Instance.splashTimerMgr.SetisTimeToShowSplashTrue();
+                ModuleManager.Instance.splashTimerMgr.BlockSplashForTwoSeconds();
             });
             Print.Log("Developer onReward------->" + AnyThinkAds.ThirdParty.LitJson.JsonMapper.ToJson(callbackInfo.toDictionary()));
         }
@@ -512,7 +512,7 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
             {
                 ModuleManager.Instance.adEvent.Dispatch(AdEventId.RewardFail);
                 ModuleManager.Instance.toponAdv.LoadVideo();
-                ModuleManager.Instance.splashTimerMgr.SetisTimeToShowSplashTrue();
+                ModuleManager.Instance.splashTimerMgr.BlockSplashForTwoSeconds();
             });
         }
     }
