@@ -55,7 +55,7 @@ public class HookSkinMgr : MonoSingleton<HookSkinMgr>
         }
         return 0;
     }
-    public void PurchasePlayerSkinById(int id)
+    public void PurchaseSkinById(int id)
     {
         string key = hookSkin + id;
         // Changes memory only; Write must be called to persist it.

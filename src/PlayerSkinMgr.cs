@@ -52,7 +52,7 @@ public class PlayerSkinMgr : MonoSingleton<PlayerSkinMgr>
         }
         return 0;
     }
-    public void PurchasePlayerSkinById(int id)
+    public void PurchaseSkinById(int id)
     {
         string key = playerSkin+id;
         // Memory only until Write is called.

@@ -73,7 +73,7 @@ public class PurchaseWindow : BaseWindow
                         switch (purchaseType)
                         {
                             case PurchaseType.Weapon:
-                                ModuleManager.Instance.weaponSkinMgr.PurchasePlayerSkinById(id);
+                                ModuleManager.Instance.weaponSkinMgr.PurchaseSkinById(id);
                                 ModuleManager.Instance.weaponSkinMgr.ClickToUse(id);
                                 ModuleManager.Instance.weaponSkinMgr.Write();
                                 // Coins are subtracted without any check here. The balance must
@@ -93,7 +93,7 @@ public class PurchaseWindow : BaseWindow
                                 ModuleManager.Instance.uploadEventManager.UploadEvent("get.shop.skin", argu);
                                 break;
                             case PurchaseType.Hook:
-                                ModuleManager.Instance.hookSkinMgr.PurchasePlayerSkinById(id);
+                                ModuleManager.Instance.hookSkinMgr.PurchaseSkinById(id);
                                 ModuleManager.Instance.hookSkinMgr.ClickToUse(id);
                                 ModuleManager.Instance.hookSkinMgr.Write();
                                 StaticConstVariable.gameData.coin -= coinCount;
@@ -106,7 +106,7 @@ public class PurchaseWindow : BaseWindow
                                 ModuleManager.Instance.uploadEventManager.UploadEvent("get.shop.skin", argu1);
                                 break;
                             case PurchaseType.Player:
-                                ModuleManager.Instance.playerSkinMgr.PurchasePlayerSkinById(id);
+                                ModuleManager.Instance.playerSkinMgr.PurchaseSkinById(id);
                                 ModuleManager.Instance.playerSkinMgr.ClickToUse(id);
                                 ModuleManager.Instance.playerSkinMgr.Write();
                                 StaticConstVariable.gameData.coin -= coinCount;
@@ -119,7 +119,7 @@ public class PurchaseWindow : BaseWindow
                                 ModuleManager.Instance.uploadEventManager.UploadEvent("get.shop.skin", argu2);
                                 break;
                             case PurchaseType.Map:
-                                ModuleManager.Instance.sceneSkinMgr.PurchasePlayerSkinById(id);
+                                ModuleManager.Instance.sceneSkinMgr.PurchaseSkinById(id);
                                 ModuleManager.Instance.sceneSkinMgr.ClickToUse(id);
                                 ModuleManager.Instance.sceneSkinMgr.Write();
                                 StaticConstVariable.gameData.coin -= coinCount;

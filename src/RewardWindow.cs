@@ -136,25 +136,25 @@ public class RewardWindow : Game.View.BaseWindow
                                 // still fire.
                                 if (signReward.SkinType == "PlayerSkins")
                                 {
-                                    ModuleManager.Instance.playerSkinMgr.PurchasePlayerSkinById(signReward.SkinId);
+                                    ModuleManager.Instance.playerSkinMgr.PurchaseSkinById(signReward.SkinId);
                                     ModuleManager.Instance.playerSkinMgr.ClickToUse(signReward.SkinId);
                                     ModuleManager.Instance.playerSkinMgr.Write();
                                 }
                                 else if (signReward.SkinType == "HookSkins")
                                 {
-                                    ModuleManager.Instance.hookSkinMgr.PurchasePlayerSkinById(signReward.SkinId);
+                                    ModuleManager.Instance.hookSkinMgr.PurchaseSkinById(signReward.SkinId);
                                     ModuleManager.Instance.hookSkinMgr.ClickToUse(signReward.SkinId);
                                     ModuleManager.Instance.hookSkinMgr.Write();
                                 }
                                 else if (signReward.SkinType == "WeaponSkins")
                                 {
-                                    ModuleManager.Instance.weaponSkinMgr.PurchasePlayerSkinById(signReward.SkinId);
+                                    ModuleManager.Instance.weaponSkinMgr.PurchaseSkinById(signReward.SkinId);
                                     ModuleManager.Instance.weaponSkinMgr.ClickToUse(signReward.SkinId);
                                     ModuleManager.Instance.weaponSkinMgr.Write();
                                 }
                                 else if (signReward.SkinType == "SceneSkins")
                                 {
-                                    ModuleManager.Instance.sceneSkinMgr.PurchasePlayerSkinById(signReward.SkinId);
+                                    ModuleManager.Instance.sceneSkinMgr.PurchaseSkinById(signReward.SkinId);
                                     ModuleManager.Instance.sceneSkinMgr.ClickToUse(signReward.SkinId);
                                     ModuleManager.Instance.sceneSkinMgr.Write();
                                 }
@@ -170,25 +170,25 @@ public class RewardWindow : Game.View.BaseWindow
                                 // animate-then-save path used for diamond rewards.
                                 if (signReward.SkinType == "PlayerSkins")
                                 {
-                                    ModuleManager.Instance.playerSkinMgr.PurchasePlayerSkinById(signReward.SkinId);
+                                    ModuleManager.Instance.playerSkinMgr.PurchaseSkinById(signReward.SkinId);
                                     ModuleManager.Instance.playerSkinMgr.ClickToUse(signReward.SkinId);
                                     ModuleManager.Instance.playerSkinMgr.Write();
                                 }
                                 else if (signReward.SkinType == "HookSkins")
                                 {
-                                    ModuleManager.Instance.hookSkinMgr.PurchasePlayerSkinById(signReward.SkinId);
+                                    ModuleManager.Instance.hookSkinMgr.PurchaseSkinById(signReward.SkinId);
                                     ModuleManager.Instance.hookSkinMgr.ClickToUse(signReward.SkinId);
                                     ModuleManager.Instance.hookSkinMgr.Write();
                                 }
                                 else if (signReward.SkinType == "WeaponSkins")
                                 {
-                                    ModuleManager.Instance.weaponSkinMgr.PurchasePlayerSkinById(signReward.SkinId);
+                                    ModuleManager.Instance.weaponSkinMgr.PurchaseSkinById(signReward.SkinId);
                                     ModuleManager.Instance.weaponSkinMgr.ClickToUse(signReward.SkinId);
                                     ModuleManager.Instance.weaponSkinMgr.Write();
                                 }
                                 else if (signReward.SkinType == "SceneSkins")
                                 {
-                                    ModuleManager.Instance.sceneSkinMgr.PurchasePlayerSkinById(signReward.SkinId);
+                                    ModuleManager.Instance.sceneSkinMgr.PurchaseSkinById(signReward.SkinId);
                                     ModuleManager.Instance.sceneSkinMgr.ClickToUse(signReward.SkinId);
                                     ModuleManager.Instance.sceneSkinMgr.Write();
                                 }

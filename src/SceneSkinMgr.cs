@@ -54,7 +54,7 @@ public class SceneSkinMgr : MonoSingleton<SceneSkinMgr>
         }
         return 0;
     }
-    public void PurchasePlayerSkinById(int id)
+    public void PurchaseSkinById(int id)
     {
         string key = sceneSkin + id;
         // Memory only until Write.

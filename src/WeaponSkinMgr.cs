@@ -70,7 +70,7 @@ public class WeaponSkinMgr : MonoSingleton<WeaponSkinMgr>
     /// 购买皮肤根据id
     /// </summary>
     /// <param name="id"></param>
-    public void PurchasePlayerSkinById(int id)
+    public void PurchaseSkinById(int id)
     {
         string str = weaponSkin + id;
         // Changes memory only; call Write to save it.
