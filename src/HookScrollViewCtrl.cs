@@ -65,8 +65,8 @@ public class HookScrollViewCtrl : SingletonMono<PlayerScrollViewCtrl>
                 // in PurchaseWindow.
                 if (StaticConstVariable.gameData.coin >= hookSkin.Price)
                 {
-                    PurchaseWindow backpackWindow = ModuleManager.Instance.windowManager.OpenWindow(WindowType.PurchaseWindow) as PurchaseWindow;
-                    backpackWindow.Init(hookSkin.Price, ModuleManager.Instance.resManager.LoadSprite("HookSkins", hookSkin.Id.ToString()), PurchaseType.Hook, hookSkin.Id);
+                    PurchaseWindow purchaseWindow = ModuleManager.Instance.windowManager.OpenWindow(WindowType.PurchaseWindow) as PurchaseWindow;
+                    purchaseWindow.Init(hookSkin.Price, ModuleManager.Instance.resManager.LoadSprite("HookSkins", hookSkin.Id.ToString()), PurchaseType.Hook, hookSkin.Id);
                 }
                 else
                 {

@@ -61,8 +61,8 @@ public class PlayerScrollViewCtrl : SingletonMono<PlayerScrollViewCtrl>
                 // buying happens in PurchaseWindow.
                 if (StaticConstVariable.gameData.coin >= playerSkin.Price)
                 {
-                    PurchaseWindow backpackWindow = ModuleManager.Instance.windowManager.OpenWindow(WindowType.PurchaseWindow) as PurchaseWindow;
-                    backpackWindow.Init(playerSkin.Price, ModuleManager.Instance.resManager.LoadSprite("PlayerSkins", playerSkin.Id.ToString()), PurchaseType.Player, playerSkin.Id);
+                    PurchaseWindow purchaseWindow = ModuleManager.Instance.windowManager.OpenWindow(WindowType.PurchaseWindow) as PurchaseWindow;
+                    purchaseWindow.Init(playerSkin.Price, ModuleManager.Instance.resManager.LoadSprite("PlayerSkins", playerSkin.Id.ToString()), PurchaseType.Player, playerSkin.Id);
                 }
                 else
                 {

@@ -63,8 +63,8 @@ public class SceneScrollViewCtrl : SingletonMono<SceneScrollViewCtrl>
                 // PurchaseWindow.
                 if (StaticConstVariable.gameData.coin >= sceneSkin.Price)
                 {
-                    PurchaseWindow backpackWindow = ModuleManager.Instance.windowManager.OpenWindow(WindowType.PurchaseWindow) as PurchaseWindow;
-                    backpackWindow.Init(sceneSkin.Price, ModuleManager.Instance.resManager.LoadSprite("SceneSkins", sceneSkin.Id.ToString()), PurchaseType.Map, sceneSkin.Id);
+                    PurchaseWindow purchaseWindow = ModuleManager.Instance.windowManager.OpenWindow(WindowType.PurchaseWindow) as PurchaseWindow;
+                    purchaseWindow.Init(sceneSkin.Price, ModuleManager.Instance.resManager.LoadSprite("SceneSkins", sceneSkin.Id.ToString()), PurchaseType.Map, sceneSkin.Id);
                 }
                 else
                 {
