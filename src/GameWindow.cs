@@ -130,9 +130,9 @@ public class GameWindow : BaseWindow
                             SingletonMono<MainScene>.Instance.player.playerData.moveSpeed += 
                                 SingletonMono<MainScene>.Instance.player.playerData.moveSpeed * 0.2f;
                             var playerCtrl = SingletonMono<MainScene>.Instance.player;
-                            var runeEffect = ModuleManager.Instance.effectManager.CreateEffect("RunEffect", playerCtrl.transform.position, Quaternion.identity, playerCtrl.transform.localScale
+                            var runEffectCtrl = ModuleManager.Instance.effectManager.CreateEffect("RunEffect", playerCtrl.transform.position, Quaternion.identity, playerCtrl.transform.localScale
                                 , playerCtrl.transform, 10).GetComponent<RunEffectCtrl>();
-                            runeEffect.SetTarget(playerCtrl.transform, 0);
+                            runEffectCtrl.SetTarget(playerCtrl.transform, 0);
                             // After 10000 ms both stats are reset to the base values in
                             // StaticConstVariable.playerData, not to the values held before the
                             // buff.
@@ -228,10 +228,10 @@ public class GameWindow : BaseWindow
     /// <summary>
     /// The cooldown length is read from the player's wildTime when the skill is used.
     /// </summary>
-    IEnumerator WildColdTime(Transform transform)
+    IEnumerator WildColdTime(Transform wildBtn)
     {
-        transform.GetComponent<Button>().interactable = false;
-        Image coldImage = TransformHelper.FindChildByName(transform, "ColdImage").GetComponent<Image>();
+        wildBtn.GetComponent<Button>().interactable = false;
+        Image coldImage = TransformHelper.FindChildByName(wildBtn, "ColdImage").GetComponent<Image>();
         float time = 0;
         float coldTime = SingletonMono<MainScene>.Instance.player.playerData.wildTime;
         do
@@ -240,7 +240,7 @@ public class GameWindow : BaseWindow
             time += Time.deltaTime;
             coldImage.fillAmount = 1 - time / coldTime;
         } while (time < coldTime);
-        transform.GetComponent<Button>().interactable = true;
+        wildBtn.GetComponent<Button>().interactable = true;
         time = 0;
     }
     void UpdateGameData(string value)

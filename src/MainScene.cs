@@ -33,7 +33,7 @@ public class MainScene : SingletonMono<MainScene>
     /// </summary>
     private int aiBehaviour = 10;
     private int count = 10;
-    private int randomGo;
+    private int randomSkin;
     private GameWindow gameWindow;
 
     private void Start()
@@ -134,8 +134,8 @@ public class MainScene : SingletonMono<MainScene>
         for (int i = 0; i < count; i++)
         {
             // Random skin for AI fighters; index 0 replaces it with the player's equipped skin.
-            randomGo = UnityEngine.Random.Range(0, StaticConstVariable.playerSkins.Count);
-            var playerObj = MonoSingleton<ModuleManager>.Instance.resManager.LoadPlayer("Skin" + randomGo);
+            randomSkin = UnityEngine.Random.Range(0, StaticConstVariable.playerSkins.Count);
+            var playerObj = MonoSingleton<ModuleManager>.Instance.resManager.LoadPlayer("Skin" + randomSkin);
             GameObject aiObj;
             GameObject knife = null;
             if (i % 2 == 0)
@@ -154,23 +154,23 @@ public class MainScene : SingletonMono<MainScene>
                     playerObj = MonoSingleton<ModuleManager>.Instance.resManager.LoadPlayer("Skin" + MonoSingleton<ModuleManager>.Instance.playerSkinMgr.GetUsingSkin());
                     aiObj = Instantiate(playerObj, friendPos[j].transform.position, Quaternion.identity);
                     aiObj.tag = "Friend";
-                    PlayerCtrl hook = aiObj.AddComponent<PlayerCtrl>();
+                    PlayerCtrl playerCtrl = aiObj.AddComponent<PlayerCtrl>();
                     PlayerName pName = MonoSingleton<PlayerNameMgr>.Instance.GetPlayerName();
-                    hook.Init(StaticConstVariable.friendTeamId, i, pName, MonoSingleton<ModuleManager>.Instance.hookSkinMgr.GetUsingSkin(), Random.Range(0, 10));
+                    playerCtrl.Init(StaticConstVariable.friendTeamId, i, pName, MonoSingleton<ModuleManager>.Instance.hookSkinMgr.GetUsingSkin(), Random.Range(0, 10));
                     SingletonMono<CameraMove>.Instance.SetTarget(aiObj.transform);
                     Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.Load3DGameObject("playerCircle")).transform.SetParent(aiObj.transform,false);
                     aiObj.name = "Player" + i;
-                    player = hook;
+                    player = playerCtrl;
                     knife = GameObject.Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.LoadWeapon("Weapon" + MonoSingleton<ModuleManager>.Instance.weaponSkinMgr.GetUsingSkin()));
                 }
                 else
                 {
                     aiObj = Instantiate(playerObj, friendPos[j].transform.position, Quaternion.identity);
                     aiObj.tag = "Friend"; 
-                    AICtrl hook = aiObj.AddComponent<AICtrl>();
+                    AICtrl aiCtrl = aiObj.AddComponent<AICtrl>();
                     PlayerName pName = MonoSingleton<PlayerNameMgr>.Instance.GetPlayerName();
                     // The AI level is looked up by i - 1, because index 0 is the human player.
-                    hook.Init(StaticConstVariable.friendTeamId, i, pName, Random.Range(0, StaticConstVariable.hookSkins.Count), MonoSingleton<ModuleManager>.Instance.aIBehaviourMgr.GetAILevel(i - 1));
+                    aiCtrl.Init(StaticConstVariable.friendTeamId, i, pName, Random.Range(0, StaticConstVariable.hookSkins.Count), MonoSingleton<ModuleManager>.Instance.aIBehaviourMgr.GetAILevel(i - 1));
                     aiObj.name = "Friend" + i;
                     fiendList.Add(aiObj.GetComponent<PlayerBase>());
                     knife = GameObject.Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.LoadWeapon("Weapon" + Random.Range(0, StaticConstVariable.weaponSkins.Count)));
@@ -203,9 +203,9 @@ public class MainScene : SingletonMono<MainScene>
                 aiObj = Instantiate(playerObj, enemyPos[j].transform.position, Quaternion.identity);
                 aiObj.tag = "Enemy";
                 aiObj.name = "Enemy" + i;
-                AICtrl hook = aiObj.AddComponent<AICtrl>();
+                AICtrl aiCtrl = aiObj.AddComponent<AICtrl>();
                 PlayerName pName = MonoSingleton<PlayerNameMgr>.Instance.GetPlayerName();
-                hook.Init(StaticConstVariable.enemyTeamId, i, pName, Random.Range(0, StaticConstVariable.hookSkins.Count), MonoSingleton<ModuleManager>.Instance.aIBehaviourMgr.GetAILevel(i - 1));
+                aiCtrl.Init(StaticConstVariable.enemyTeamId, i, pName, Random.Range(0, StaticConstVariable.hookSkins.Count), MonoSingleton<ModuleManager>.Instance.aIBehaviourMgr.GetAILevel(i - 1));
                 knife = GameObject.Instantiate(MonoSingleton<ModuleManager>.Instance.resManager.LoadWeapon("Weapon" + Random.Range(0, StaticConstVariable.weaponSkins.Count)));
                 knife.AddComponent<WeaponCtrl>().Init(aiObj.transform);
                 knife.name = "Enemy" + i;
@@ -280,20 +280,20 @@ public class MainScene : SingletonMono<MainScene>
         {
             return;
         }
-        PlayerBase a = playerIdToPlayer[playerId].gameObject.GetComponent<PlayerBase>();
-        a.ResetData();
-        a.playerFSM.ToNext(FSMState.Relive);
+        PlayerBase playerBase = playerIdToPlayer[playerId].gameObject.GetComponent<PlayerBase>();
+        playerBase.ResetData();
+        playerBase.playerFSM.ToNext(FSMState.Relive);
         // The side is taken from the tag set at spawn, and teamId is restored after ResetData.
         // Respawn points may be shared, unlike at the first spawn.
         if (playerIdToPlayer[playerId].gameObject.tag == "Enemy")
         {
             playerIdToPlayer[playerId].gameObject.transform.position = enemyPos[UnityEngine.Random.Range(0, enemyPos.Length)].transform.position;
-            a.playerData.teamId = StaticConstVariable.enemyTeamId;
+            playerBase.playerData.teamId = StaticConstVariable.enemyTeamId;
         }
         else
         {
             playerIdToPlayer[playerId].gameObject.transform.position = friendPos[UnityEngine.Random.Range(0, friendPos.Length)].transform.position;
-            a.playerData.teamId = StaticConstVariable.friendTeamId;
+            playerBase.playerData.teamId = StaticConstVariable.friendTeamId;
         }
         playerIdToPlayer[playerId].gameObject.SetActive(true);
         playerIdToKnife[playerId].gameObject.SetActive(true);
@@ -437,31 +437,31 @@ public class MainScene : SingletonMono<MainScene>
     /// </summary>
     public void FindChaseTarget()
     {
-        PlayerBase k = GetFriendChaseTarget();
-        if (k != null)
+        PlayerBase chaseTarget = GetFriendChaseTarget();
+        if (chaseTarget != null)
         {
             foreach (var item in GetAllFriedns())
             {
-                if (k != null)
+                if (chaseTarget != null)
                 {
                     if (item.playerFSM.currentState == FSMState.Move || item.playerFSM.currentState == FSMState.Idle)
                     {
-                        item.ChaseTarget = k.transform;
+                        item.ChaseTarget = chaseTarget.transform;
                         item.playerFSM.ToNext(FSMState.Chase);
                     }
                 }
             }
         }
-        k = GetEmemyChaseTarget();
-        if (k != null)
+        chaseTarget = GetEmemyChaseTarget();
+        if (chaseTarget != null)
         {
             foreach (var item in GetAllEnemys())
             {
-                if (k != null)
+                if (chaseTarget != null)
                 {
                     if (item.playerFSM.currentState == FSMState.Move || item.playerFSM.currentState == FSMState.Idle)
                     {
-                        item.ChaseTarget = k.transform;
+                        item.ChaseTarget = chaseTarget.transform;
                         item.playerFSM.ToNext(FSMState.Chase);
                     }
                 }

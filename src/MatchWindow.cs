@@ -153,14 +153,14 @@ public class MatchWindow : BaseWindow
             // Draws again until it finds a slot that has not been used. This always ends, because
             // at most count names are placed into count slots, though the last draws may retry
             // many times.
-            int index = UnityEngine.Random.Range(0, count);
-            while (intList.Contains(index))
+            int slotIndex = UnityEngine.Random.Range(0, count);
+            while (intList.Contains(slotIndex))
             {
-                index = UnityEngine.Random.Range(0, count);
+                slotIndex = UnityEngine.Random.Range(0, count);
             }
-            intList.Add(index);
-            list[index].transform.FindChildByName("AvatraSprite").GetComponent<Image>().sprite = ModuleManager.Instance.resManager.LoadSprite("Avatar", playname.Id.ToString());
-            list[index].transform.FindChildByName("NameText").GetComponent<Text>().text = playname.Name;
+            intList.Add(slotIndex);
+            list[slotIndex].transform.FindChildByName("AvatraSprite").GetComponent<Image>().sprite = ModuleManager.Instance.resManager.LoadSprite("Avatar", playname.Id.ToString());
+            list[slotIndex].transform.FindChildByName("NameText").GetComponent<Text>().text = playname.Name;
             if (StaticConstVariable.gameMode == GameMode._1v1_dantiao)
             {
                 // 1v1 waits a fixed second per name. The team modes use a random 0.1 to 0.3

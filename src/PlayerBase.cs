@@ -125,8 +125,8 @@ public class PlayerBase : MonoBehaviour
         hPCtrl = hp.AddComponent<HPCtrl>();
         hPCtrl.Init(transform, this);
 
-        GameObject des = ModuleManager.Instance.effectManager.CreateEffect("RespawnEffect", transform.position, Quaternion.AngleAxis(90, Vector3.right), transform.localScale, null, 5);
-        des.AddComponent<EffectMoveCtrl>().SetTarget(transform);
+        GameObject respawnEffect = ModuleManager.Instance.effectManager.CreateEffect("RespawnEffect", transform.position, Quaternion.AngleAxis(90, Vector3.right), transform.localScale, null, 5);
+        respawnEffect.AddComponent<EffectMoveCtrl>().SetTarget(transform);
         // Higher levels wait longer and throw straight less often. Example for level 2: attack
         // interval 2.0 to 4.2 s, idle up to 0.9 s, straight chance 0.75.
         AIAction = new AIAction
@@ -333,11 +333,11 @@ public class PlayerBase : MonoBehaviour
         }
     }
 
-    public void BeCatach(Transform transform)
+    public void BeCatach(Transform hookTransform)
     {
         if (playerData.isInvincible) return;
         myCollider.enabled = false;    
-        this.hook = transform;
+        this.hook = hookTransform;
         playerFSM.ToNext(FSMState.Catch);
     }
 
@@ -377,11 +377,11 @@ public class PlayerBase : MonoBehaviour
         hPCtrl.Init(transform, this);
         hPCtrl.ShowHp();
         SingletonMono<MainScene>.Instance.GetKnifeByPlayerId(playerData.playerId).transform.localScale = Vector3.one* playerData.localScale;
-        GameObject des = ModuleManager.Instance.effectManager.CreateEffect("UpgradeEffect", transform.position + Vector3.up*1, Quaternion.AngleAxis(-90, Vector3.right), transform.localScale * 1.1f, transform, 2);
-        if (des.GetComponent<EffectMoveCtrl>() == null)
-            des.AddComponent<EffectMoveCtrl>().SetTarget(transform,3);
+        GameObject upgradeEffect = ModuleManager.Instance.effectManager.CreateEffect("UpgradeEffect", transform.position + Vector3.up*1, Quaternion.AngleAxis(-90, Vector3.right), transform.localScale * 1.1f, transform, 2);
+        if (upgradeEffect.GetComponent<EffectMoveCtrl>() == null)
+            upgradeEffect.AddComponent<EffectMoveCtrl>().SetTarget(transform,3);
         else
-            des.GetComponent<EffectMoveCtrl>().SetTarget(transform, 3);
+            upgradeEffect.GetComponent<EffectMoveCtrl>().SetTarget(transform, 3);
     }
 
     private float time;

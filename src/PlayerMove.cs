@@ -92,8 +92,8 @@ public class PlayerMove : EntityFSM
         float targetAngle = Mathf.Atan2(move.x, move.y) * Mathf.Rad2Deg;
         // Turns toward that angle at rate 10 per second, then walks forward at full moveSpeed
         // whatever the stick tilt.
-        float angle1 = Mathf.LerpAngle(transform.eulerAngles.y, targetAngle, Time.deltaTime * 10);
-        transform.eulerAngles = new Vector3(0, angle1, 0);
+        float angle = Mathf.LerpAngle(transform.eulerAngles.y, targetAngle, Time.deltaTime * 10);
+        transform.eulerAngles = new Vector3(0, angle, 0);
 
         transform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
     }

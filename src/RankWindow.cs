@@ -250,7 +250,7 @@ public class RankWindow : BaseWindow
     
         //修改胜利经验
         var currentLv = MonoSingleton<ModuleManager>.Instance.playerLevelManager.GetCurrentPlayerLevel();
-        var param = currentLv.GrowthScale;
+        var growthScale = currentLv.GrowthScale;
 
         //判断左右
         if(gamewindow.friendScore >= gamewindow.ememySocre)
@@ -261,7 +261,7 @@ public class RankWindow : BaseWindow
             {
                 // Base 50 plus the kill and hook bonuses of 25 each, all scaled by GrowthScale.
                 // With a scale of 1.2 this gives (int)120 = 120.
-                exeperience = (int)(50f * param + 25f * param + 25f * param);
+                exeperience = (int)(50f * growthScale + 25f * growthScale + 25f * growthScale);
                 rewardCoin = 200;
                 transform.FindChildByName("KillImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Kill1");
                 transform.FindChildByName("HookImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Hook1");
@@ -269,7 +269,7 @@ public class RankWindow : BaseWindow
                 transform.FindChildByName("HookText").GetComponent<Text>().text = 25.ToString();
             }else if(rankLevel == 1)
             {
-                exeperience = (int)(50f * param + 10f * param + 10f * param);
+                exeperience = (int)(50f * growthScale + 10f * growthScale + 10f * growthScale);
                 rewardCoin = 170;
                 transform.FindChildByName("KillImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Kill2");
                 transform.FindChildByName("HookImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Hook2");
@@ -278,7 +278,7 @@ public class RankWindow : BaseWindow
 
             }else if(rankLevel == 2)
             {
-                exeperience = (int)(50f * param + 5f * param + 5f * param);
+                exeperience = (int)(50f * growthScale + 5f * growthScale + 5f * growthScale);
                 rewardCoin = 160;
                 transform.FindChildByName("KillImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Kill3");
                 transform.FindChildByName("HookImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Hook3");
@@ -287,7 +287,7 @@ public class RankWindow : BaseWindow
             }
             else
             {
-                exeperience = (int)(50 * param);
+                exeperience = (int)(50 * growthScale);
                 rewardCoin = 100;
                 transform.FindChildByName("KillBG").gameObject.SetActive(false);
                 transform.FindChildByName("HookBG").gameObject.SetActive(false);
@@ -305,7 +305,7 @@ public class RankWindow : BaseWindow
             {
                 // A loss starts at -150 and only the bonuses are scaled. Rank 0 with a scale of 1
                 // gives -100, and the bar drains.
-                exeperience = (int)(-150f + 25f * param + 25f * param);
+                exeperience = (int)(-150f + 25f * growthScale + 25f * growthScale);
                 rewardCoin = 150;
                 transform.FindChildByName("KillImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Kill1");
                 transform.FindChildByName("HookImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Hook1");
@@ -313,7 +313,7 @@ public class RankWindow : BaseWindow
                 transform.FindChildByName("HookText").GetComponent<Text>().text = 25.ToString();
             }else if(rankLevel == 1)
             {
-                exeperience = (int)(-150f + 10f * param + 10f * param);
+                exeperience = (int)(-150f + 10f * growthScale + 10f * growthScale);
                 rewardCoin = 120;
                 transform.FindChildByName("KillImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Kill2");
                 transform.FindChildByName("HookImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Hook2");
@@ -322,7 +322,7 @@ public class RankWindow : BaseWindow
 
             }else if(rankLevel == 2)
             {
-                exeperience = (int)(-150f + 5f * param + 5f * param);
+                exeperience = (int)(-150f + 5f * growthScale + 5f * growthScale);
                 rewardCoin = 110;
                 transform.FindChildByName("KillImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Kill3");
                 transform.FindChildByName("HookImage").GetComponent<Image>().sprite = MonoSingleton<ModuleManager>.Instance.resManager.LoadSprite(WindowType.RankWindow.ToString(),"Hook3");

@@ -78,7 +78,7 @@ public class RewardWindow : Game.View.BaseWindow
                         // The collect animation runs in 40 steps. Each step adds rewardCount / 40
                         // to the displayed value. For example, 100 coins gives 2.5 per step, so
                         // the display reaches exactly 100 once the animation finishes.
-                        int height = 40;
+                        int updateCount = 40;
 
                         int rewardCount = 0;
                         // When isDouble is set, coin and diamond rewards are granted at twice
@@ -87,13 +87,13 @@ public class RewardWindow : Game.View.BaseWindow
                         {
                             ModuleManager.Instance.audioManger.PlayCoin_increaingAudio();
                             rewardCount = isDouble ? signReward.Coin * 2 : signReward.Coin;
-                            float meiyige = rewardCount * 1f / height;
+                            float meiyige = rewardCount * 1f / updateCount;
                             var gameDataWindow = ModuleManager.Instance.windowManager.gameDataWindow;
 
                             SingletonMono<CoinCollectMgr>.Instance.PlayAnimation(TransformHelper.FindChildByName(transform, "RightBtn"), gameDataWindow.Coin, () =>
                             {
                                 gameDataWindow.AddCoin(meiyige);
-                            }, height, CoinOrDiamond.Coin);
+                            }, updateCount, CoinOrDiamond.Coin);
 
                            // The real balance is raised and saved only after 3000 ms, once the
                            // animation has run. Until then, only the displayed value has changed.
@@ -109,13 +109,13 @@ public class RewardWindow : Game.View.BaseWindow
                             ModuleManager.Instance.audioManger.PlayCoin_increaingAudio();
                           
                             rewardCount= isDouble ? signReward.Daimond * 2 : signReward.Daimond;
-                            float meiyige = rewardCount * 1f / height;
+                            float meiyige = rewardCount * 1f / updateCount;
                             var gameDataWindow = ModuleManager.Instance.windowManager.gameDataWindow;
 
                             SingletonMono<CoinCollectMgr>.Instance.PlayAnimation(TransformHelper.FindChildByName(transform, "RightBtn"), gameDataWindow.Diamond, () =>
                             {
                                 gameDataWindow.AddDiamond(meiyige);
-                            }, height, CoinOrDiamond.Diamond);
+                            }, updateCount, CoinOrDiamond.Diamond);
 
                             ModuleManager.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(()=>
                             {
@@ -198,13 +198,13 @@ public class RewardWindow : Game.View.BaseWindow
                                 ModuleManager.Instance.audioManger.PlayCoin_increaingAudio();
 
                                 rewardCount = extraDiamondCount;
-                                float meiyige = rewardCount * 1f / height;
+                                float meiyige = rewardCount * 1f / updateCount;
                                 var gameDataWindow = ModuleManager.Instance.windowManager.gameDataWindow;
 
                                 SingletonMono<CoinCollectMgr>.Instance.PlayAnimation(TransformHelper.FindChildByName(transform, "RightBtn"), gameDataWindow.Diamond, () =>
                                 {
                                     gameDataWindow.AddDiamond(meiyige);
-                                }, height, CoinOrDiamond.Diamond);
+                                }, updateCount, CoinOrDiamond.Diamond);
 
 
                                ModuleManager.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(()=>

@@ -259,17 +259,17 @@ public class StartWindow : BaseWindow
         ModuleManager.Instance.gameDataEvent.AddEventListener(EventId.playerLevelUp, (value) =>
         {
             PlayerLevel playerLevel = ModuleManager.Instance.playerLevelManager.GetCurrentPlayerLevel();
-            Image image = TransformHelper.FindChildByName(transform, "LevelIcon").GetComponent<Image>();
-            image.sprite = ModuleManager.Instance.resManager.LoadSprite("PlayerLevel", "B_" + playerLevel.LevelName);
-            image.SetNativeSize();
-            Image image2 = TransformHelper.FindChildByName(transform, "LevleMinNum").GetComponent<Image>();
-            image2.sprite = ModuleManager.Instance.resManager.LoadSprite("PlayerLevel", playerLevel.LevelMinNum);
-            image2.SetNativeSize();
-            Image image3 = TransformHelper.FindChildByName(transform, "LevelProgressFront").GetComponent<Image>();
+            Image levelIcon = TransformHelper.FindChildByName(transform, "LevelIcon").GetComponent<Image>();
+            levelIcon.sprite = ModuleManager.Instance.resManager.LoadSprite("PlayerLevel", "B_" + playerLevel.LevelName);
+            levelIcon.SetNativeSize();
+            Image levelMinNum = TransformHelper.FindChildByName(transform, "LevleMinNum").GetComponent<Image>();
+            levelMinNum.sprite = ModuleManager.Instance.resManager.LoadSprite("PlayerLevel", playerLevel.LevelMinNum);
+            levelMinNum.SetNativeSize();
+            Image levelProgressFront = TransformHelper.FindChildByName(transform, "LevelProgressFront").GetComponent<Image>();
             TransformHelper.FindChildByName(transform, "LevelProgerssText").GetComponent<Text>().text = $"{StaticConstVariable.gameData.currentLevelProgress}/{playerLevel.NeedExperience}";
             // The cast to float keeps this from being integer division. For example, 30/120 gives
             // 0.25 rather than 0. A NeedExperience of 0 would give infinity or NaN here.
-            image3.fillAmount = (float)StaticConstVariable.gameData.currentLevelProgress / playerLevel.NeedExperience;
+            levelProgressFront.fillAmount = (float)StaticConstVariable.gameData.currentLevelProgress / playerLevel.NeedExperience;
             TransformHelper.FindChildByName(transform, "LevelName").GetComponent<Text>().text = playerLevel.LevelName ?? "";
         });
 
