@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Input, part of the headless engine stand-in. The host feeds it:
-// SetMouseButton, SetAxis and the mousePosition setter are additions. GetMouseButtonDown/Up are
-// true during the one frame after the change.
+// SetMouseButton and the mousePosition setter are additions. GetMouseButtonUp is true during the
+// one frame after the release.
 using System;
 using System.Collections.Generic;
 
@@ -9,9 +9,7 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly bool[] held = new bool[3];
-        private static readonly bool[] pendingDown = new bool[3];
         private static readonly bool[] pendingUp = new bool[3];
-        private static readonly bool[] down = new bool[3];
         private static readonly bool[] up = new bool[3];
         private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
@@ -41,11 +39,7 @@ namespace UnityEngine
                 return;
             }
             held[button] = isHeld;
-            if (isHeld)
-            {
-                pendingDown[button] = true;
-            }
-            else
+            if (!isHeld)
             {
                 pendingUp[button] = true;
             }
@@ -55,9 +49,7 @@ namespace UnityEngine
         {
             for (int i = 0; i < held.Length; i++)
             {
-                down[i] = pendingDown[i];
                 up[i] = pendingUp[i];
-                pendingDown[i] = false;
                 pendingUp[i] = false;
             }
         }
@@ -67,9 +59,7 @@ namespace UnityEngine
             for (int i = 0; i < held.Length; i++)
             {
                 held[i] = false;
-                pendingDown[i] = false;
                 pendingUp[i] = false;
-                down[i] = false;
                 up[i] = false;
             }
             axes.Clear();

@@ -2,7 +2,6 @@
 // PlayerPrefs.json under Application.persistentDataPath, written on every change, so a later run
 // (or Engine.Reset with the same path) sees them.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -11,7 +10,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private const string FileName = "PlayerPrefs.json";
-        // Each value is stored with its kind: "s:text", "i:12", "f:1.5".
+        // Each value is stored with its kind prefix, as in "s:text".
         private static Dictionary<string, string> values;
         private static string loadedFrom;
 
