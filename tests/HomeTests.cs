@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The home screen jobs: privacy, name, avatar, settings, coins for a video, ads and analytics, saves.
+/// The home screen: privacy, name, avatar, settings, coins for a video, ads and analytics, saves.
 /// </summary>
 public class HomeTests
 {

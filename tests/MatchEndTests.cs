@@ -223,7 +223,7 @@ public class MatchEndTests
     {
         using var game = InMatch("5v5_tuanzhan");
         Chests(game);
-        int coin = StaticConstVariable.gameData.coin + StaticConstVariable.gameData.diamond;
+        int coinsAndDiamonds = StaticConstVariable.gameData.coin + StaticConstVariable.gameData.diamond;
         int free = OpenFree(game);
         Assert.InRange(free, 2, 3);
         Assert.Equal(9 - free, Opened(false).Count(b => b.transform.Find("AdIcon").gameObject.activeSelf));
@@ -231,7 +231,7 @@ public class MatchEndTests
         Assert.Equal(free + 4, Opened(true).Count());
         Assert.Equal(2, game.Host.Lines.Count(l => l.StartsWith("[Umeng] event show.ad.reward")));
         GameData data = game.Save<GameData>("gameData");
-        Assert.Equal(coin + Opened(true).Sum(b => int.Parse(b.GetComponentInChildren<Text>().text)), data.coin + data.diamond);
+        Assert.Equal(coinsAndDiamonds + Opened(true).Sum(b => int.Parse(b.GetComponentInChildren<Text>().text)), data.coin + data.diamond);
 
         game.Do("click NoNeedBtn", "wait 1");
         Assert.True(game.Host.IsOpen(WindowType.StartWindow));

@@ -10,7 +10,7 @@ public class MatchTests
     [InlineData("5v5_miaosha", 5)]
     [InlineData("20v20_hunluan", 20)]
     [InlineData("1v1_dantiao", 1)]
-    public void EachModeMatchesBothTeamsAndPlaysAfterTheCountdown(string mode, int side)
+    public void EachModeMatchesBothTeamsAndPlaysAfterTheCountdown(string mode, int perSide)
     {
         using var game = GameRun.AtHome();
         game.Do("click StartBtn", "wait 0.5");
@@ -24,8 +24,8 @@ public class MatchTests
         Assert.False(game.Host.IsOpen(WindowType.MatchWindow));
         Assert.True(game.Host.IsOpen(WindowType.GameWindow));
         var fighters = MainScene.Instance.playerBaseList.ToList();
-        Assert.Equal(side, fighters.Count(f => f.tag == "Friend" && f.transform.position.z < 4));
-        Assert.Equal(side, fighters.Count(f => f.tag == "Enemy" && f.transform.position.z > 11));
+        Assert.Equal(perSide, fighters.Count(f => f.tag == "Friend" && f.transform.position.z < 4));
+        Assert.Equal(perSide, fighters.Count(f => f.tag == "Enemy" && f.transform.position.z > 11));
         Assert.Equal(game.Save<GameData>("gameData").name, Bar(MainScene.Instance.player, "NickName"));
         Assert.True(StartTimeCtrl.Instance.gameObject.activeInHierarchy);
 

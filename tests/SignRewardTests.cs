@@ -61,8 +61,8 @@ public class SignRewardTests
     }
 
     /// <summary>
-    /// Day 7 left unclaimed yesterday starts a new cycle on day 1 (it used to go on to a day 8 that
-    /// the window and the reward list do not have).
+    /// Day 7 left unclaimed yesterday starts a new cycle on day 1 (the window and the reward list
+    /// have no day 8).
     /// </summary>
     [Fact]
     public void UnclaimedSeventhDayStartsANewCycle()
