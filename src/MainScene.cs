@@ -27,11 +27,11 @@ public class MainScene : SingletonMono<MainScene>
     private CrownCtrl crownCtrl;
     private bool isGameOver;
     public bool isWathcRewardVideo;
+    private int aiBehaviour = 10;
     /// <summary>
     /// Fighters to spawn; ReadConfig overwrites it per game mode before CetateGameObject reads it,
     /// so 10 only holds for a mode the switch doesn't list.
     /// </summary>
-    private int aiBehaviour = 10;
     private int count = 10;
     private int randomSkin;
     private GameWindow gameWindow;

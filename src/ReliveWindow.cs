@@ -99,8 +99,7 @@ public class ReliveWindow : Game.View.BaseWindow
                             //获得无敌2秒
                             for (int i = 0; i < 5; i++)
                             {
-                                // Upgrade is called five times in a row. The in-code comment ties
-                                // this to two seconds of invulnerability.
+                                // Upgrade is called five times in a row.
                                 MainScene.Instance.player.Upgrade();
                             }
                             //获得20%的加速
@@ -116,7 +115,7 @@ public class ReliveWindow : Game.View.BaseWindow
                             // After 10000 ms the move speed is reset to the base value in
                             // StaticConstVariable.playerData, not divided back. Any other speed
                             // change made during those 10 seconds is lost. The task id is handed
-                            // to the player, likely so the reset can be cancelled with it.
+                            // to the player, which cancels the reset on death (ClearAllDelayEvent).
                             int taskId=ModuleManager.Instance.timeManager.AddSchedule(new TimeManager.TaskEvent(() =>
                             {
                                 MainScene.Instance.player.playerData.moveSpeed = StaticConstVariable.playerData.moveSpeed;

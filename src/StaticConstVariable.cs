@@ -23,7 +23,7 @@ public class StaticConstVariable
     public static GameData gameData;
     public static GameInit gameInit;
     /// <summary>
-    /// Set outside these files; nothing shown assigns it.
+    /// Nothing assigns or reads it.
     /// </summary>
     public static string gameConfig;
     public static Settings settings;

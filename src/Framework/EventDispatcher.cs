@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Event
 {
     /// <summary>
-    /// Listeners by event id; Dispatch calls each listener of the id with a null value.
+    /// Listeners by event id; Dispatch calls each listener of the id with the value given (null by default).
     /// </summary>
     public class EventDispatcher<T>
     {
