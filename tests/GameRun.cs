@@ -26,11 +26,12 @@ public sealed class GameRun : IDisposable
     }
 
     /// <summary>
-    /// A first launch that has agreed to the privacy prompt and reached the home screen.
+    /// A first launch, on the saves prepare writes if given, that has agreed to the privacy prompt
+    /// and reached the home screen.
     /// </summary>
-    public static GameRun AtHome(int seed = 1)
+    public static GameRun AtHome(int seed = 1, Action<string> prepare = null)
     {
-        var game = new GameRun(seed);
+        var game = new GameRun(seed, prepare);
         game.Do("wait 3", "click AgreeBtn", "wait 1");
         return game;
     }

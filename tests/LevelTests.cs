@@ -9,7 +9,7 @@ public class LevelTests
     /// </summary>
     private static GameRun AtRank(int level, int progress, Dictionary<string, bool> claimed = null)
     {
-        var game = new GameRun(1, dir =>
+        return GameRun.AtHome(prepare: dir =>
         {
             var data = new GameData { coin = 500, diamond = 100, playerLevel = level, currentLevelProgress = progress };
             GameRun.Write(dir, "gameData", data);
@@ -18,8 +18,6 @@ public class LevelTests
                 GameRun.Write(dir, "playerLevelReward", claimed);
             }
         });
-        game.Do("wait 3", "click AgreeBtn", "wait 1");
-        return game;
     }
 
     private static bool Clickable(string name)

@@ -17,8 +17,7 @@ public class MatchEndTests
     /// </summary>
     private static GameRun InMatch(string mode, int diamonds = 100)
     {
-        var game = new GameRun(1, dir => GameRun.Write(dir, "gameData", new GameData { coin = 500, diamond = diamonds }));
-        game.Do("wait 3", "click AgreeBtn", "wait 1");
+        var game = GameRun.AtHome(prepare: dir => GameRun.Write(dir, "gameData", new GameData { coin = 500, diamond = diamonds }));
         MatchTests.Play(game, mode);
         return game;
     }

@@ -46,8 +46,8 @@ public class MatchTests
     [Fact]
     public void RandomBtnShowsOnceTheGuideIsDoneAndStartsThePickedMode()
     {
-        using var game = new GameRun(1, dir => GameRun.Write(dir, "SignReward", new TodaySign { isGuide = true }));
-        game.Do("wait 3", "click AgreeBtn", "wait 1", "click RandomBtn");
+        using var game = GameRun.AtHome(prepare: dir => GameRun.Write(dir, "SignReward", new TodaySign { isGuide = true }));
+        game.Do("click RandomBtn");
         Spawned(game);
         TodaySign sign = game.Save<TodaySign>("SignReward");
         int picked = new[] { sign.random_1v1_dantiao, sign.random_5v5_tuanzhan, sign.random_5v5_miaosha, sign.random_20v20_hunluan }

@@ -81,8 +81,6 @@ public class SignRewardTests
     private static GameRun AtHomeAfter(TodaySign yesterday)
     {
         yesterday.today = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
-        var game = new GameRun(1, dir => GameRun.Write(dir, "SignReward", yesterday));
-        game.Do("wait 3", "click AgreeBtn", "wait 1");
-        return game;
+        return GameRun.AtHome(prepare: dir => GameRun.Write(dir, "SignReward", yesterday));
     }
 }
