@@ -469,7 +469,7 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
         public void onRewardedVideoAdPlayFail(string placementId, string code, string message)
         {
             Print.Log("Developer onRewardedVideoAdPlayFail------code:" + code + "---message:" + message);
-            NoReward();
+            VideoEnded(AdEventId.RewardFail);
         }
 
         public void onRewardedVideoAdPlayClosed(string placementId, bool isReward, ATCallbackInfo callbackInfo)
@@ -478,7 +478,7 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
             Print.Log("Developer onRewardedVideoAdPlayClosed------isReward:" + isReward + "->" + AnyThinkAds.ThirdParty.LitJson.JsonMapper.ToJson(callbackInfo.toDictionary()));
             if (!isReward)
             {
-                NoReward();
+                VideoEnded(AdEventId.RewardFail);
             }
         }
 
@@ -493,24 +493,19 @@ public class ToponAdv : MonoSingleton<ToponAdv>, BaseAdv
         /// </summary>
         public void onReward(string placementId, ATCallbackInfo callbackInfo)
         {
-            ModuleManager.Instance.eventManager.AddEvent(() =>
-            {
-                ModuleManager.Instance.adEvent.Dispatch(AdEventId.RewardSucccess);
-                ModuleManager.Instance.toponAdv.LoadVideo();
-                ModuleManager.Instance.splashTimerMgr.BlockSplashForTwoSeconds();
-            });
+            VideoEnded(AdEventId.RewardSucccess);
             Print.Log("Developer onReward------->" + AnyThinkAds.ThirdParty.LitJson.JsonMapper.ToJson(callbackInfo.toDictionary()));
         }
 
         /// <summary>
-        /// A video closed before its reward, or one that failed to play: the caller gets
-        /// RewardFail, the next video is loaded and splash is turned back on.
+        /// The queued end of a video, rewarded or not: the caller gets the result, the next video is
+        /// loaded and splash is turned back on.
         /// </summary>
-        private void NoReward()
+        private void VideoEnded(AdEventId result)
         {
             ModuleManager.Instance.eventManager.AddEvent(() =>
             {
-                ModuleManager.Instance.adEvent.Dispatch(AdEventId.RewardFail);
+                ModuleManager.Instance.adEvent.Dispatch(result);
                 ModuleManager.Instance.toponAdv.LoadVideo();
                 ModuleManager.Instance.splashTimerMgr.BlockSplashForTwoSeconds();
             });
