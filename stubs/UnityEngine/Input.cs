@@ -2,7 +2,6 @@
 // SetMouseButton and the mousePosition setter are additions. GetMouseButtonUp is true during the
 // one frame after the release.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -11,7 +10,6 @@ namespace UnityEngine
         private static readonly bool[] held = new bool[3];
         private static readonly bool[] pendingUp = new bool[3];
         private static readonly bool[] up = new bool[3];
-        private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
 
@@ -27,7 +25,8 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName)
         {
-            return axes.TryGetValue(axisName, out float value) ? value : 0f;
+            // No host input moves the mouse axes, so they read 0.
+            return 0f;
         }
 
         // Addition: press or release a mouse button (touch) before the next frame.
@@ -62,7 +61,6 @@ namespace UnityEngine
                 pendingUp[i] = false;
                 up[i] = false;
             }
-            axes.Clear();
             mousePosition = Vector3.zero;
         }
 
